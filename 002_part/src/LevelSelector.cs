@@ -1,0 +1,97 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class LevelSelector : MonoBehaviour
+{
+	public GUIStyle CirculatoryButton;
+
+	public GUIStyle DigestiveButton;
+
+	public GUIStyle EndocrineButton;
+
+	public GUIStyle MuscularButton;
+
+	public GUIStyle NervousButton;
+
+	public GUIStyle RenalButton;
+
+	public GUIStyle ReproductiveMaleButton;
+
+	public GUIStyle ReproductiveFemaleButton;
+
+	public GUIStyle RespiratoryButton;
+
+	public GUIStyle SkeletalButton;
+
+	public Vector2 scrollPosition;
+
+	public bool showChoose;
+
+	public LevelSelector()
+	{
+		scrollPosition = Vector2.zero;
+	}
+
+	public virtual void OnGUI()
+	{
+		ShowSceneChooser();
+	}
+
+	public virtual void ShowSceneChooser()
+	{
+		// Each button is 160 by 120 and starts 170 pixels after the previous one, so the tenth
+		// ends at 1690, inside the 1700-wide scroll content.
+		int num = 160;
+		int num2 = 120;
+		// The bar fills the bottom 150 pixels of the screen and scrolls sideways when the screen
+		// is narrower than 1700.
+		scrollPosition = GUI.BeginScrollView(new Rect(0f, Screen.height - 150, Screen.width, 150f), scrollPosition, new Rect(0f, 0f, 1700f, 100f));
+		if (GUI.Button(new Rect(0f, 0f, num, num2), string.Empty, CirculatoryButton))
+		{
+			Application.LoadLevel("CirculatorySystem");
+		}
+		if (GUI.Button(new Rect(num + 10, 0f, num, num2), string.Empty, DigestiveButton))
+		{
+			Application.LoadLevel("DigestiveSystem");
+		}
+		if (GUI.Button(new Rect((num + 10) * 2, 0f, num, num2), string.Empty, EndocrineButton))
+		{
+			Application.LoadLevel("EndocrineSystem");
+		}
+		if (GUI.Button(new Rect((num + 10) * 3, 0f, num, num2), string.Empty, MuscularButton))
+		{
+			Application.LoadLevel("MuscularSystem");
+		}
+		// The nervous button loads the muscular scene, the same as the button before it.
+		if (GUI.Button(new Rect((num + 10) * 4, 0f, num, num2), string.Empty, NervousButton))
+		{
+			Application.LoadLevel("MuscularSystem");
+		}
+		if (GUI.Button(new Rect((num + 10) * 5, 0f, num, num2), string.Empty, RenalButton))
+		{
+			Application.LoadLevel("RenalSystem");
+		}
+		if (GUI.Button(new Rect((num + 10) * 6, 0f, num, num2), string.Empty, ReproductiveMaleButton))
+		{
+			Application.LoadLevel("ReproductiveSystemMale");
+		}
+		if (GUI.Button(new Rect((num + 10) * 7, 0f, num, num2), string.Empty, ReproductiveFemaleButton))
+		{
+			Application.LoadLevel("ReproductiveSystemFemale");
+		}
+		if (GUI.Button(new Rect((num + 10) * 8, 0f, num, num2), string.Empty, RespiratoryButton))
+		{
+			Application.LoadLevel("RespiratorySystem");
+		}
+		if (GUI.Button(new Rect((num + 10) * 9, 0f, num, num2), string.Empty, SkeletalButton))
+		{
+			Application.LoadLevel("SkeletalSystem");
+		}
+		GUI.EndScrollView();
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+
+[Serializable]
+public class LoadSceneGradual : MonoBehaviour
+{
+	public GameObject[] LoadList;
+	
+	public virtual void Start()
+	{
+		for (int i = 0; i < LoadList.Length; i++)
+		{
+			GameObject g = LoadList[i];
+			g.SetActiveRecursively(true);
+		}
+	}
+	
+	public virtual void Update()
+	{
+	}
+	
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+
+[Serializable]
+public class LooadSceneAsynch : MonoBehaviour
+{
+	
+	public virtual void Start()
+	{
+		string sceneName = GlobalVars.nextSceneToLoad;
+		if (sceneName.Length > 3)
+		{
+			AsyncOperation async = Application.LoadLevelAsync(sceneName);
+		}
+	}
+	
+	public virtual void Update()
+	{
+	}
+	
+	public virtual void LoadScene(string sceneName)
+	{
+		AsyncOperation async = Application.LoadLevelAsync(sceneName);
+	}
+	
+	public virtual void Main()
+	{
+	}
+}

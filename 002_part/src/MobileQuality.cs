@@ -1,0 +1,359 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[Serializable]
+public class MobileQuality : MonoBehaviour
+{
+	public GUIStyle lightButtonStyle;
+	public GUIStyle qualityButtonStyle;
+	[NonSerialized]
+	private static Camera _TopCamera;
+	[NonSerialized]
+	private static Camera _mainCamera;
+	[NonSerialized]
+	private static Camera _BgCamera;
+	[NonSerialized]
+	private static GameObject _BGObject;
+	private bool _BGRenderingToggle;
+	private bool _lightToggle;
+	[NonSerialized]
+	private static Light _light;
+	private bool _qualityToggle;
+	[NonSerialized]
+	private static Material[] _materials;
+
+	public MobileQuality()
+	{
+		_BGRenderingToggle = true;
+		_lightToggle = true;
+		_qualityToggle = true;
+	}
+
+	public virtual void Start()
+	{
+		Resources.UnloadUnusedAssets();
+		SetQualityByDeviceType();
+		return;
+	}
+
+	public virtual void SetQualityByDeviceType()
+	{
+		return;
+	}
+
+	/// <summary>
+	/// Leaving the 3D view turns off the light and makes the top camera clear to a solid color,
+	/// with the main camera off. This means "postEffectsCam" and "MainCamera" must exist in the
+	/// scene.
+	/// </summary>
+	public virtual void ExitUnity()
+	{
+		TurnOffTheLights();
+		if (!(((UnityEngine.Object)_TopCamera)))
+		{
+			_TopCamera = ((Camera)(((UnityEngine.GameObject)UnityEngine.GameObject.Find("postEffectsCam")).gameObject.GetComponent(typeof(Camera))));
+		}
+		_TopCamera.clearFlags = (CameraClearFlags.SolidColor);
+		((UnityEngine.GameObject)UnityEngine.GameObject.Find("MainCamera")).camera.enabled = false;
+		return;
+	}
+
+	public virtual void EnterUnity()
+	{
+		TurnOnTheLights();
+		if (!(((UnityEngine.Object)_TopCamera)))
+		{
+			_TopCamera = ((Camera)(((UnityEngine.GameObject)UnityEngine.GameObject.Find("postEffectsCam")).gameObject.GetComponent(typeof(Camera))));
+		}
+		// Depth-only clearing lets the main camera's image show through again. The main camera
+		// stays off while SelectHighlight is isolating.
+		_TopCamera.clearFlags = (CameraClearFlags.Depth);
+		if (!(SelectHighlight.isIsolating))
+		{
+			((UnityEngine.GameObject)UnityEngine.GameObject.Find("MainCamera")).camera.enabled = true;
+		}
+		return;
+	}
+
+	public virtual void ToggleLights()
+	{
+		if (!(((UnityEngine.Object)_light)))
+		{
+			_light = ((Light)(((UnityEngine.GameObject)UnityEngine.GameObject.Find("DirectionalLight")).gameObject.GetComponent(typeof(Light))));
+		}
+		if (((UnityEngine.Object)_light))
+		{
+			// _lightToggle holds the inverse of the light's active state. TurnOff and TurnOn keep
+			// that pairing.
+			_light.gameObject.active = !_lightToggle;
+			_lightToggle = !_lightToggle;
+		}
+		return;
+	}
+
+	public virtual void TurnOffTheLights()
+	{
+		if (!(((UnityEngine.Object)_light)))
+		{
+			_light = ((Light)(((UnityEngine.GameObject)UnityEngine.GameObject.Find("DirectionalLight")).gameObject.GetComponent(typeof(Light))));
+		}
+		if (((UnityEngine.Object)_light))
+		{
+			_light.gameObject.active = false;
+			_lightToggle = true;
+		}
+		return;
+	}
+
+	public virtual void TurnOnTheLights()
+	{
+		if (!(((UnityEngine.Object)_light)))
+		{
+			UnityEngine.GameObject o;
+			// Dereferencing Find's result comes before the null check, so a missing object fails
+			// there, not at the check.
+			o = ((UnityEngine.GameObject)UnityEngine.GameObject.Find("DirectionalLight")).gameObject;
+			if (((UnityEngine.Object)o))
+				_light = ((Light)o.GetComponent(typeof(Light)));
+		}
+		if (((UnityEngine.Object)_light))
+		{
+			_light.gameObject.active = true;
+			_lightToggle = false;
+		}
+		return;
+	}
+
+	public virtual void ToggleMobileQuality()
+	{
+		MonoBehaviour.print(RuntimeServices.op_Addition("setting quality to ", !_qualityToggle));
+		return;
+	}
+
+	/// <summary>
+	/// Counts materials first so the array is sized exactly, then fills it in the same order. Both
+	/// passes skip "shaderPlane" and must stay in step, or the fill runs past the array.
+	/// </summary>
+	public virtual Material[] getAllGameMaterials()
+	{
+		GameObject[] go;
+		go = new UnityEngine.GameObject[Extensions.get_length(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject)))];
+		go = ((GameObject[])(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject))));
+		int num;
+		num = 0;
+		for (int i = 0; i < Extensions.get_length(go); i++)
+		{
+			if (go[i].name != ("shaderPlane"))
+			{
+				MeshRenderer mr;
+				mr = ((MeshRenderer)(((UnityEngine.GameObject)go[i]).GetComponent(typeof(UnityEngine.MeshRenderer))));
+				if (mr != null)
+				{
+					num += mr.materials.Length;
+				}
+			}
+		}
+		MonoBehaviour.print(RuntimeServices.op_Addition("Found Materials:", num));
+		Material[] materials;
+		materials = new UnityEngine.Material[num];
+		int j;
+		j = 0;
+		for (int i0 = 0; i0 < Extensions.get_length(go); i0++)
+		{
+			if (go[i0].name != ("shaderPlane"))
+			{
+				MeshRenderer mr0;
+				mr0 = ((MeshRenderer)(((UnityEngine.GameObject)go[i0]).GetComponent(typeof(UnityEngine.MeshRenderer))));
+				if (mr0 != null)
+				{
+					for (int mi = 0; mi < Extensions.get_length(mr0.materials); mi++)
+					{
+						// Reading the materials property gives a fresh array on each read, so it
+						// is read once per material here.
+						materials[j] = mr0.materials[mi];
+						j++;
+					}
+				}
+			}
+		}
+		return materials;
+	}
+
+	/// <summary>
+	/// Same two-pass count and fill as the materials method, but with no "shaderPlane" filter.
+	/// </summary>
+	public virtual Mesh[] getAllGameMeshes()
+	{
+		GameObject[] go;
+		go = new UnityEngine.GameObject[Extensions.get_length(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject)))];
+		go = ((GameObject[])(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject))));
+		int num;
+		num = 0;
+		for (int i = 0; i < Extensions.get_length(go); i++)
+		{
+			MeshFilter mf;
+			mf = ((MeshFilter)(((UnityEngine.GameObject)go[i]).GetComponent(typeof(UnityEngine.MeshFilter))));
+			if (mf != null)
+			{
+				num++;
+			}
+		}
+		MonoBehaviour.print(RuntimeServices.op_Addition("Found Meshes:", num));
+		Mesh[] meshes;
+		meshes = new UnityEngine.Mesh[num];
+		int j;
+		j = 0;
+		for (int i0 = 0; i0 < Extensions.get_length(go); i0++)
+		{
+			MeshFilter mf0;
+			mf0 = ((MeshFilter)(((UnityEngine.GameObject)go[i0]).GetComponent(typeof(UnityEngine.MeshFilter))));
+			if (mf0 != null)
+			{
+				// Reading mf0.mesh gives each object its own mesh instance, rather than the shared
+				// mesh.
+				meshes[j] = mf0.mesh;
+				j++;
+			}
+		}
+		return meshes;
+	}
+
+	public virtual void breadthFirstSearchForCustomGroup()
+	{
+		return;
+	}
+
+	public virtual bool isIOS()
+	{
+		return false;
+	}
+
+	public virtual bool isLowMemoryDevice()
+	{
+		return false;
+	}
+
+	public virtual bool isLowFPSDevice()
+	{
+		return false;
+	}
+
+	public virtual string filterNameString(string unfiltered)
+	{
+		string filtered;
+		filtered = unfiltered;
+		// Only the first "L_" is used, and everything before it is dropped, so "ArmL_Upper"
+		// becomes "Left_Upper". "L_" is checked before "R_", so a name holding both is treated as
+		// left.
+		if (unfiltered.IndexOf("L_") != (-1))
+		{
+			filtered = RuntimeServices.op_Addition("Left_", unfiltered.Substring(unfiltered.IndexOf("L_") + 2));
+		}
+		else
+		{
+			if (unfiltered.IndexOf("R_") != (-1))
+			{
+				filtered = RuntimeServices.op_Addition("Right_", unfiltered.Substring(unfiltered.IndexOf("R_") + 2));
+			}
+		}
+		// Underscores become spaces before the camel-case pass, so a letter following an
+		// underscore comes after a space and gets no second space.
+		filtered = filtered.Replace("_", " ");
+		filtered = AddSpacesForCamelCase(filtered);
+		filtered = fixCasing(filtered);
+		// Only the last two characters are tested, so a trailing lone "l" or "r" word becomes
+		// "left" or "right". A result shorter than two characters makes Substring throw.
+		if (filtered.Substring(filtered.Length - 2, 2) == " l")
+		{
+			filtered = RuntimeServices.op_Addition(filtered.Substring(0, filtered.Length - 2), " left");
+		}
+		else
+		{
+			if (filtered.Substring(filtered.Length - 2, 2) == " r")
+			{
+				filtered = RuntimeServices.op_Addition(filtered.Substring(0, filtered.Length - 2), " right");
+			}
+		}
+		return filtered;
+	}
+
+	public virtual string AddSpacesForCamelCase(string unfiltered)
+	{
+		string filtered;
+		// The first character is copied as it is, so an empty input makes Substring throw.
+		filtered = unfiltered.Substring(0, 1);
+		for (int i = 1; i < unfiltered.Length; i++)
+		{
+			string offset;
+			offset = unfiltered.Substring(i - 1, 1);
+			string offset2;
+			offset2 = String.Empty;
+			if (i < unfiltered.Length - 1)
+				offset2 = unfiltered.Substring(i + 1, 1);
+			string current;
+			current = unfiltered.Substring(i, 1);
+			string upperCurrent;
+			upperCurrent = current.ToUpper();
+			int result;
+			result = 0;
+			// If the current or next character is a digit, the current character is kept
+			// upper-case and no space goes in. For "Arm2", the "m" comes before "2" and stays "M",
+			// giving "ArM2".
+			if (int.TryParse(offset2, out result)
+					|| int.TryParse(current, out result))
+			{
+				filtered = RuntimeServices.op_Addition(filtered, current.ToUpper());
+			}
+			else
+			{
+				// A space goes before an upper-case letter only when neither it nor the character
+				// before it is a space or underscore. Characters with no case count as upper-case,
+				// so punctuation also gets a space before it.
+				if ((current == upperCurrent)
+						&& current != (" ")
+						&& offset != (" ")
+						&& offset != ("_"))
+				{
+					filtered = RuntimeServices.op_Addition(filtered, " ");
+					filtered = RuntimeServices.op_Addition(filtered, current.ToLower());
+				}
+				else
+				{
+					filtered = RuntimeServices.op_Addition(filtered, current.ToLower());
+				}
+			}
+			MonoBehaviour.print(RuntimeServices.op_Addition("filtered =", filtered));
+		}
+		MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("filtered from: ", unfiltered), " TO :"), filtered));
+		return filtered;
+	}
+
+	public virtual string fixCasing(string unfiltered)
+	{
+		string filtered;
+		filtered = string.Empty;
+		string[] words;
+		words = unfiltered.Split(' ');
+		filtered = setFirstLetterUpper(words[0]);
+		// Words after the first that are longer than three characters are lower-cased, while
+		// shorter ones keep their case.
+		for (int i = 1; i < words.Length; i++) if (words[i].Length > 3)
+				filtered = RuntimeServices.op_Addition(filtered, RuntimeServices.op_Addition(" ", words[i].ToLower()));
+			else
+				filtered = RuntimeServices.op_Addition(filtered, RuntimeServices.op_Addition(" ", words[i]));
+		return filtered;
+	}
+
+	public virtual string setFirstLetterUpper(string unfiltered)
+	{
+		// Throws on an empty word, which Split gives when the input starts with a space.
+		return RuntimeServices.op_Addition(unfiltered.Substring(0, 1).ToUpper(), unfiltered.Substring(1));
+	}
+
+	public virtual void Main()
+	{
+		return;
+	}
+}
