@@ -1011,6 +1011,23 @@ public class SelectHighlight : MonoBehaviour
 	public static void  OpaqueObjects (GameObject[] g)
 	{
 	}
+
+	/// <summary>
+	/// A hidden or see-through part keeps its collider off, so rays pass through it.
+	/// </summary>
+	public static void  RemovePhysicsColliders (GameObject g)
+	{
+		if(g.collider){
+			g.collider.enabled=false;
+		}
+	}
+
+	public static void  AddPhysicsColliders (GameObject g)
+	{
+		if(g.collider){
+			g.collider.enabled=true;
+		}
+	}
 	
 	// fix the naming of model objects for readability
 

@@ -1,0 +1,55 @@
+// Stand-in for UnityScript.Lang: its growable Array and the length helper that compiled UnityScript calls.
+using System.Collections.Generic;
+
+namespace UnityScript.Lang
+{
+	/// <summary>UnityScript's untyped, growable list.</summary>
+	public class Array
+	{
+		readonly List<object> items = new List<object>();
+
+		public int length { get { return items.Count; } }
+
+		public object this[int index]
+		{
+			get { return items[index]; }
+			set { items[index] = value; }
+		}
+
+		public int push(object value)
+		{
+			items.Add(value);
+			return items.Count;
+		}
+
+		public object pop()
+		{
+			object last = items[items.Count - 1];
+			items.RemoveAt(items.Count - 1);
+			return last;
+		}
+
+		public void Add(object value)
+		{
+			items.Add(value);
+		}
+
+		public void RemoveAt(int index)
+		{
+			items.RemoveAt(index);
+		}
+	}
+
+	public static class Extensions
+	{
+		public static int get_length(System.Array array)
+		{
+			return array.Length;
+		}
+
+		public static int get_length(string text)
+		{
+			return text.Length;
+		}
+	}
+}
