@@ -1,0 +1,42 @@
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Each test starts the player afresh through the example, as `dotnet run --project example` does,
+/// and drives it with the example's own commands.
+/// </summary>
+public abstract class PlayerTest
+{
+	protected readonly StringWriter log = new StringWriter();
+
+	protected PlayerTest(string start = Scenes.BundleStart)
+	{
+		Example.Start(start, log);
+	}
+
+	/// <summary>Runs the commands and gives what they printed.</summary>
+	protected string Run(params string[] commands)
+	{
+		int from = log.GetStringBuilder().Length;
+		foreach (string command in commands)
+			Example.Execute(command);
+		return log.ToString().Substring(from);
+	}
+
+	/// <summary>Loads a body scene and lets it start.</summary>
+	protected void Open(string level)
+	{
+		Run("load " + level, "frames 2");
+	}
+
+	/// <summary>A click at the part's screen point, then time for the camera to glide there.</summary>
+	protected void ClickPart(string name)
+	{
+		Run("click " + Example.ScreenPoint(name), "frames 30");
+	}
+
+	protected static GameObject Find(string name)
+	{
+		return GameObject.Find(name);
+	}
+}
