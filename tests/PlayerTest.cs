@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -33,6 +34,13 @@ public abstract class PlayerTest
 	protected void ClickPart(string name)
 	{
 		Run("click " + Example.ScreenPoint(name), "frames 30");
+	}
+
+	/// <summary>Clicks the centre of the last frame's button with that text or style.</summary>
+	protected void Press(string label)
+	{
+		DrawCommand button = Host.drawList.Last(d => d.kind == "Button" && (d.text == label || d.style == label));
+		Run("click " + (button.rect.x + button.rect.width / 2) + " " + (button.rect.y + button.rect.height / 2));
 	}
 
 	protected static GameObject Find(string name)

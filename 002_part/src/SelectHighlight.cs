@@ -330,7 +330,7 @@ public class SelectHighlight : MonoBehaviour
 			}
 			else if(firstHitTest!=null&&firstHitTest==touchDownObject&&isValidhitTestPosition(evt.position))
 			{
-                setSceneSelectedObject(SelectedObject);
+                setSceneSelectedObject(firstHitTest);
 				isShowingTouch=false;
 			}
 			else if(firstHitTest==null){
