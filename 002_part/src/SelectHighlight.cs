@@ -915,6 +915,13 @@ public class SelectHighlight : MonoBehaviour
 			Debug.Log("transing:"+SelectedObject);
 		}
 		else if(SelectedObjects!=null){
+			Debug.Log("transing selectedOBJECTS(MULTI)");
+			TransparentObjects(SelectedObjects);
+			// As with "multiHide", one "multiTrans" entry is registered for the group root; undo
+			// makes every renderer under it opaque again.
+			GameObject[] gArray=GetAllChildren(SelectedObjects[0]);
+			UndoableHighlightAction.MultiUnHighlightMat(gArray);
+			registerMultiUndo(SelectedObjects[0],"multiTrans");
 		}
 	}
 
@@ -998,6 +1005,11 @@ public class SelectHighlight : MonoBehaviour
 
 	public static void  TransparentObjects (GameObject[] g)
 	{
+		for(int i=0;i<g.Length;i++){
+			if(g[i].renderer){
+				TransparentObject(g[i]);
+			}
+		}
 	}
 
 	public static void  OpaqueObject (GameObject g)
