@@ -537,8 +537,7 @@ public class CHBottomButtons : MonoBehaviour
 			currentActivity.Call("LoadScene","MuscularSystem");
 		}//end
 		 
-		// The Musculoskeletal tile also loads its scene from the asset bundle loader, but only
-		// when not scrolling; the activity call runs even while scrolling.
+		// The Musculoskeletal tile also loads its scene from the asset bundle loader itself.
 		if (GUI.Button (new Rect ((WIDTH+10)*5, 0,WIDTH,HEIGHT), "", MusculoskeletalButton)) {
 			
 			if(isScrollingSceneChooser==false)
@@ -546,9 +545,8 @@ public class CHBottomButtons : MonoBehaviour
 				GameObject LoadObject = GameObject.Find("LoadObjectAssetLoader").gameObject;
 				initialBundleSceneLoad yy = (initialBundleSceneLoad) LoadObject.GetComponent(typeof(initialBundleSceneLoad));
 				yy.LoadSceneFromAndroid("MusculoskeletalSystem");
+				currentActivity.Call("LoadScene","MusculoskeletalSystem");
 			}
-			
-			currentActivity.Call("LoadScene","MusculoskeletalSystem");
 		
 		}//end
 		if (GUI.Button (new Rect ((WIDTH+10)*6, 0,WIDTH,HEIGHT), "", NervousButton) && isScrollingSceneChooser==false) {
@@ -1002,7 +1000,7 @@ public class CHBottomButtons : MonoBehaviour
 		if(isLoading == false)
 			{
 			isLoading = true;
-			((SelectHighlight) GameObject.Find("MainCamera").gameObject.GetComponent(typeof(SelectHighlight))).clearSelection();
+			((SelectHighlight) SelectHighlight.GetCHButtons().gameObject.GetComponent(typeof(SelectHighlight))).clearSelection();
 			ResetAll();
 			
 				GlobalVars.nextSceneToLoad = scene;
