@@ -195,7 +195,7 @@ public static class Example
 		foreach (GameObject go in Host.All())
 		{
 			string line = PathOf(go) + (go.activeInHierarchy ? " active" : " inactive") + " layer=" + go.layer;
-			MonoBehaviour[] behaviours = go.GetComponents<MonoBehaviour>();
+			Behaviour[] behaviours = go.GetComponents<Behaviour>();
 			line += " [" + string.Join(", ", behaviours.Select(b => b.GetType().Name + (b.enabled ? "" : ":off"))) + "]";
 			if (go.renderer)
 				line += " renderer=" + (go.renderer.enabled ? "on " : "off ") + string.Join(",", go.renderer.materials.Select(m => m ? m.name : "null"));

@@ -650,8 +650,8 @@ public class APButtons : MonoBehaviour
 		
 		selectedTree[0] = null;
 		selectedTree[1] = null;
-		GameObject[] newTree = ((SelectHighlight)GameObject.Find ("CHButtons").gameObject.GetComponent (typeof (SelectHighlight))).GetTree (go);
-		((SelectHighlight)GameObject.Find ("CHButtons").gameObject.GetComponent (typeof (SelectHighlight))).clearSelection ();
+		GameObject[] newTree = ((SelectHighlight)SelectHighlight.GetCHButtons ().gameObject.GetComponent (typeof (SelectHighlight))).GetTree (go);
+		((SelectHighlight)SelectHighlight.GetCHButtons ().gameObject.GetComponent (typeof (SelectHighlight))).clearSelection ();
 		// The last entry of GetTree is taken as the new selection root, so the returned array must
 		// be non-empty.
 		SelectHighlight.SelectedObjects = SelectHighlight.GetAllChildren(newTree[newTree.Length-1]);

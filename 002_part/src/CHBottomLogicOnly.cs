@@ -246,7 +246,7 @@ public class CHBottomLogicOnly : MonoBehaviour
 		if (!isLoading)
 		{
 			isLoading = true;
-			((SelectHighlight)GameObject.Find("CHButtons").gameObject.GetComponent(typeof(SelectHighlight))).clearSelection();
+			((SelectHighlight)SelectHighlight.GetCHButtons().gameObject.GetComponent(typeof(SelectHighlight))).clearSelection();
 			ResetAll();
 			GlobalVars.nextSceneToLoad = scene;
 			GameObject.Find("LoadingGUITexture").guiTexture.enabled = true;

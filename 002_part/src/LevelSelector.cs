@@ -63,10 +63,9 @@ public class LevelSelector : MonoBehaviour
 		{
 			Application.LoadLevel("MuscularSystem");
 		}
-		// The nervous button loads the muscular scene, the same as the button before it.
 		if (GUI.Button(new Rect((num + 10) * 4, 0f, num, num2), string.Empty, NervousButton))
 		{
-			Application.LoadLevel("MuscularSystem");
+			Application.LoadLevel("NervousSystem");
 		}
 		if (GUI.Button(new Rect((num + 10) * 5, 0f, num, num2), string.Empty, RenalButton))
 		{

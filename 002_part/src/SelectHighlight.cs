@@ -802,7 +802,7 @@ public class SelectHighlight : MonoBehaviour
 			UndoableHighlightAction.MultiUnHighlightMat(SelectedObjects);
 			APButtons.selectedObject=string.Empty;
 			}
-		SelectHighlight getButtons= GameObject.Find("CHButtons").gameObject.GetComponent(typeof(SelectHighlight)) as SelectHighlight;
+		SelectHighlight getButtons= GetCHButtons().gameObject.GetComponent(typeof(SelectHighlight)) as SelectHighlight;
 		getButtons.clearSelection();
 		Debug.Log("post undo strack length:"+undoStack.length);
 	}
@@ -847,7 +847,7 @@ public class SelectHighlight : MonoBehaviour
 			UndoableHighlightAction.MultiUnHighlightMat(gArray);
 			registerMultiUndo(SelectedObjects[0],"multiHide");
 		}
-		SelectHighlight getButtons= GameObject.Find("CHButtons").gameObject.GetComponent(typeof(SelectHighlight)) as SelectHighlight;
+		SelectHighlight getButtons= GetCHButtons().gameObject.GetComponent(typeof(SelectHighlight)) as SelectHighlight;
 		getButtons.clearSelection();
 	}
     //temporary hack to fix known misplaced meshes needed for undo

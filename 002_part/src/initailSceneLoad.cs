@@ -30,7 +30,7 @@ public class initailSceneLoad : MonoBehaviour {
 		//don't allow the player to exit scene while player is currently loading a scene
 		if( name != Application.loadedLevelName ){
 			//Unhighlight highlighted object
-			SelectHighlight CHButtonsObj = GameObject.Find("CHButtons").gameObject.GetComponent<SelectHighlight>();
+			SelectHighlight CHButtonsObj = SelectHighlight.GetCHButtons().gameObject.GetComponent<SelectHighlight>();
 			// Clears highlighting before leaving, since the selection refers to objects in the
 			// current scene.
 			CHButtonsObj.clearSelection();

@@ -32,7 +32,7 @@ public class initialBundleSceneLoad : MonoBehaviour {
 				// The empty start scene has no CHButtons, so deselection is skipped there.
 				if( Application.loadedLevelName != "initialEmptyBundleScene")
 					//deselect any highlighted objects:
-					(GameObject.Find("CHButtons").gameObject.GetComponent(typeof(SelectHighlight)) as SelectHighlight).clearSelection();
+					(SelectHighlight.GetCHButtons().gameObject.GetComponent(typeof(SelectHighlight)) as SelectHighlight).clearSelection();
 
 				string url = "https://bundles.example/scenes/Android/Scenes1.0/";
 				GlobalVars.nextSceneToLoad = scene;
@@ -95,7 +95,7 @@ public class initialBundleSceneLoad : MonoBehaviour {
             GlobalVars.cachedBundle = bundle;
 			if( Application.loadedLevelName != "initialEmptyBundleScene")
 				//deselect any highlighted objects:
-				(GameObject.Find("CHButtons").gameObject.GetComponent(typeof(SelectHighlight)) as SelectHighlight).clearSelection();
+				(SelectHighlight.GetCHButtons().gameObject.GetComponent(typeof(SelectHighlight)) as SelectHighlight).clearSelection();
 			// The coroutine is started but not awaited, so isLoading is false again in the same
 			// frame.
 			isLoading = true;
