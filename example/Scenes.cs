@@ -180,6 +180,7 @@ public static class Scenes
 			GameObject cube = Make("Cube", null, typeof(DigestiveScripts));
 			DigestiveScripts scripts = cube.GetComponent<DigestiveScripts>();
 			scripts.systemObject = Box("stomach", null, new Vector3(0, -2, 0));
+			Box("pylorus", scripts.systemObject.transform, new Vector3(0.5f, 0, 0));
 			scripts.maleObject = Box("maleOrgans", null, new Vector3(1.5f, -2, 0));
 			scripts.systemObject.active = scripts.maleObject.active = false;
 			cube.AddComponent<BodyGameObjectFactory>().ScriptName = "DigestiveScripts";

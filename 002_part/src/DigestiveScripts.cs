@@ -46,8 +46,21 @@ public class DigestiveScripts : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Writes one name a line: each listed object, then everything under it, shown or hidden.
+	/// </summary>
 	public static void listAllObjectsToFile(string filePath)
 	{
+		System.IO.StreamWriter file = new System.IO.StreamWriter(filePath);
+		for (int i = 0; i < Extensions.get_length((Array)GameObjects); i++)
+		{
+			Transform[] tree = GameObjects[i].GetComponentsInChildren<Transform>(true);
+			for (int j = 0; j < tree.Length; j++)
+			{
+				file.WriteLine(tree[j].name);
+			}
+		}
+		file.Close();
 	}
 
 	public virtual void Main()

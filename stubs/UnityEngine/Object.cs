@@ -175,18 +175,23 @@ namespace UnityEngine
 		/// <summary>The components of the type on this object and its active descendants, self first.</summary>
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
+			return GetComponentsInChildren<T>(false);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+		{
 			List<T> found = new List<T>();
-			Collect(this, found);
+			Collect(this, found, includeInactive);
 			return found.ToArray();
 		}
 
-		static void Collect<T>(GameObject go, List<T> found) where T : Component
+		static void Collect<T>(GameObject go, List<T> found, bool includeInactive) where T : Component
 		{
-			if (!go.activeInHierarchy)
+			if (!includeInactive && !go.activeInHierarchy)
 				return;
 			found.AddRange(go.components.OfType<T>());
 			foreach (Transform child in go.transform.children)
-				Collect(child.gameObject, found);
+				Collect(child.gameObject, found, includeInactive);
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
