@@ -313,7 +313,7 @@ namespace UnityEngine
 		public Vector2 deltaPosition;
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
@@ -350,21 +350,9 @@ namespace UnityEngine
 		/// <summary>The frame's one GUI event, in GUI coordinates (origin top left).</summary>
 		internal static Event FrameEvent()
 		{
-			Event e = new Event { mousePosition = new Vector2(mouse.x, Screen.height - mouse.y), delta = new Vector2(mouseDelta.x, -mouseDelta.y) };
-			int button = System.Array.FindIndex(down, d => d);
-			e.type = EventType.MouseDown;
-			if (button < 0)
-			{
-				button = System.Array.FindIndex(up, u => u);
-				e.type = EventType.MouseUp;
-			}
-			if (button < 0)
-			{
-				button = System.Array.FindIndex(held, h => h);
-				e.type = button >= 0 && mouseDelta.magnitude > 0 ? EventType.MouseDrag : EventType.Repaint;
-			}
-			e.button = Math.Max(0, button);
-			return e;
+			EventType type = down.Contains(true) ? EventType.MouseDown : up.Contains(true) ? EventType.MouseUp
+				: held.Contains(true) && mouseDelta.magnitude > 0 ? EventType.MouseDrag : EventType.Repaint;
+			return new Event { type = type, mousePosition = new Vector2(mouse.x, Screen.height - mouse.y), delta = new Vector2(mouseDelta.x, -mouseDelta.y) };
 		}
 
 		internal static void EndFrame()
@@ -385,7 +373,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public static class Application
 	{

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static Event current { get; internal set; }
 
 		public EventType type;
-		public int button;
 		public Vector2 mousePosition;
 		public Vector2 delta;
 

@@ -62,7 +62,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return assigned.Length > 0 ? assigned[0] : null; }
-			set { assigned = new[] { value }.Concat(assigned.Skip(1)).ToArray(); }
 		}
 	}
 
@@ -156,7 +155,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 
 	/// <summary>A perspective camera looking down its transform's forward axis.</summary>
 	public class Camera : Behaviour
