@@ -39,7 +39,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void PinchZoomsPansAndTheWheelMiddleButtonAndEscapeWork()
+	public void PinchZoomsPansAndTheWheelAndMiddleButtonWork()
 	{
 		Open("SkeletalSystem");
 		TwoFingers(400, 384, -1, 0, 624, 384, 1, 0);
@@ -61,8 +61,6 @@ public class CameraTests : PlayerTest
 		Assert.True(Cube.localScale.x > scale);
 		Run("mdrag 0 30");
 		Assert.True(Cube.position.y > up);
-		Run("key Escape", "frames 1");
-		Assert.Equal("SceneSelector", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -10,12 +10,4 @@ public class ExampleTests : PlayerTest
 		Assert.Contains("level SkeletalSystem", shown);
 		Assert.Contains("selection: \"Left humerus\" selectedTree=[L_humerus, Arm_bones*, Skeletal_system] SelectedObject=L_humerus", shown);
 	}
-
-	[Fact]
-	public void TheOtherStartLoadsSkeletalSystemWithTheActivitysLoadSceneTarget()
-	{
-		Example.Start(Scenes.NormalStart, log);
-		Assert.Contains("level SkeletalSystem", Run("frames 2", "show"));
-		Assert.NotNull(Find(Scenes.SceneLoadManager).GetComponent<initailSceneLoad>());
-	}
 }

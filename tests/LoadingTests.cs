@@ -63,6 +63,7 @@ public class LoadingTests : PlayerTest
 	{
 		Example.Start(Scenes.NormalStart, log);
 		Run("frames 2");
+		Assert.Equal("SkeletalSystem", Application.loadedLevelName);
 		ClickPart("L_humerus");
 		Run("send SceneLoadManager LoadScene CirculatorySystem");
 		Assert.Null(SelectHighlight.SelectedObject);
