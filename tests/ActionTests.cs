@@ -4,11 +4,6 @@ using Xunit;
 
 public class ActionTests : PlayerTest
 {
-	static string[] Materials(string part)
-	{
-		return Find(part).renderer.materials.Select(m => m.name).ToArray();
-	}
-
 	static string[] Undo()
 	{
 		return Enumerable.Range(0, SelectHighlight.undoAction.length).Select(i => (string)SelectHighlight.undoAction[i]).ToArray();

@@ -9,11 +9,6 @@ public class BottomMenuTests : PlayerTest
 		get { return Find("BottomMenu").GetComponent<CHBottomButtons>(); }
 	}
 
-	static string[] Materials(string part)
-	{
-		return Find(part).renderer.materials.Select(m => m.name).ToArray();
-	}
-
 	[Fact]
 	public void TheBarSlidesUpFromTheArrowFollowsADragAndSlidesDownOnAReleaseAboveIt()
 	{

@@ -43,6 +43,12 @@ public abstract class PlayerTest
 		Run("click " + (button.rect.x + button.rect.width / 2) + " " + (button.rect.y + button.rect.height / 2));
 	}
 
+	/// <summary>The names of the part's materials.</summary>
+	protected static string[] Materials(string part)
+	{
+		return Find(part).renderer.materials.Select(m => m.name).ToArray();
+	}
+
 	protected static GameObject Find(string name)
 	{
 		return GameObject.Find(name);
