@@ -160,7 +160,7 @@ namespace UnityEngine
 			{
 				if (!routine.owner)
 					routines.Remove(routine);
-				else if (routines.Contains(routine) && Ready(routine))
+				else if (Ready(routine))
 					Step(routine);
 			}
 			Send("LateUpdate");
