@@ -80,23 +80,24 @@ public static class Scenes
 		return loading;
 	}
 
-	/// <summary>What a body scene holds around the body: the darkening, the camera rig and the light.</summary>
+	/// <summary>What a body scene holds around the body: the darkening, the camera cube that a selection glides, the rig
+	/// turned about it with the cameras, and the light.</summary>
 	static void Stage()
 	{
 		GameObject darken = Make("DarkenEffect", null, typeof(GUITexture));
 		darken.guiTexture.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
 		darken.guiTexture.enabled = false;
-		GameObject rig = Make("CameraRigPrefab", null, typeof(touchOrbitCube));
-		GameObject cube = Make("CameraTransitionCube", rig.transform, typeof(BinaryFind));
+		GameObject cube = Make("CameraTransitionCube", null, typeof(BinaryFind));
 		cube.transform.localPosition = new Vector3(0, 1, 0);
 		cube.transform.localScale = new Vector3(10, 5, 10);
 		pinchZoomCubeCam zoom = cube.AddComponent<pinchZoomCubeCam>();
 		zoom.minZoom = 2;
 		zoom.maxZoom = 30;
-		GameObject main = Make("MainCamera", cube.transform, typeof(Camera));
+		GameObject rig = Make("CameraRigPrefab", cube.transform, typeof(touchOrbitCube));
+		GameObject main = Make("MainCamera", rig.transform, typeof(Camera));
 		main.tag = "MainCamera";
 		main.transform.localPosition = new Vector3(0, 0, -1);
-		GameObject post = Make("postEffectsCam", cube.transform, typeof(Camera));
+		GameObject post = Make("postEffectsCam", rig.transform, typeof(Camera));
 		post.transform.localPosition = new Vector3(0, 0, -1);
 		post.camera.clearFlags = CameraClearFlags.Depth;
 		Make("DirectionalLight", null, typeof(Light));

@@ -52,6 +52,7 @@ public class ActionTests : PlayerTest
 		Press("TransparentButton");
 		Assert.All(Find("Skeletal_system").GetComponentsInChildren<Renderer>(), r => Assert.Equal("GlassMat", r.material.name));
 		Assert.Equal("multiTrans", Undo().Last());
+		Assert.False(Find("DarkenEffect").guiTexture.enabled);
 	}
 
 	[Fact]

@@ -46,9 +46,9 @@ public class SelectionTests : PlayerTest
 	{
 		Open("SkeletalSystem");
 		string part = Example.ScreenPoint("R_radius");
-		Run("click " + part, "click " + part);
+		Run("click " + part, "click " + part, "frames 1");
 		Assert.Equal(5, SelectHighlight.SelectedObjects.Length);
-		Assert.Equal("Skeletal system", APButtons.selectedObject);
+		Assert.Equal("Skeletal system", Host.drawList.Single(d => d.kind == "Label" && d.style == "selectedObjectStyle").text);
 		Run("wait 0.5", "click 512 600", "click 512 600");
 		Assert.Null(SelectHighlight.SelectedObjects);
 		Assert.Equal("", APButtons.selectedObject);
@@ -64,6 +64,10 @@ public class SelectionTests : PlayerTest
 		Press("Arm bones > ");
 		Assert.Equal(new[] { "Arm_bones*", "L_humerus", "R_radius" }, Names(SelectHighlight.SelectedObjects));
 		Assert.Equal(8, Find("R_radius").layer);
+		Press("TransparentButton");
+		Assert.Equal(new[] { "GlassMat" }, Materials("R_radius"));
+		Assert.Equal(new[] { "skullCapMat" }, Materials("skullCap"));
+		Assert.Equal(1, SelectHighlight.undoStack.length);
 		Run("wait 0.5");
 		Press("Skeletal system > ");
 		Assert.Equal(5, SelectHighlight.SelectedObjects.Length);

@@ -638,6 +638,7 @@ public class APButtons : MonoBehaviour
 		selectedTree[0] = null;
 		
 		GameObject[] listSelectedObjects = SelectHighlight.GetAllChildren(go);
+		SelectHighlight.SelectedObject = null;
 		SelectHighlight.SelectedObjects = listSelectedObjects;
 		UndoableHighlightAction.MultiHighlightMats(listSelectedObjects);
 		Debug.Log("Got a tree button selection:");

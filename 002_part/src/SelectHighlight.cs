@@ -600,6 +600,7 @@ public class SelectHighlight : MonoBehaviour
 			SelectedObject=null;
 			String getFilteredName=filterNameString(treeSelection[treeSelection.Length-1].name);
 			APButtons.selectedObject=getFilteredName;
+			APButtons.selectedTree=null;
 			UndoableHighlightAction.MultiHighlightMats(SelectedObjects);
 			}
 		else if(isValidhitTestPosition(Input.mousePosition))
@@ -921,6 +922,7 @@ public class SelectHighlight : MonoBehaviour
 			// makes every renderer under it opaque again.
 			GameObject[] gArray=GetAllChildren(SelectedObjects[0]);
 			UndoableHighlightAction.MultiUnHighlightMat(gArray);
+			(GameObject.Find("DarkenEffect").gameObject.GetComponent(typeof(GUITexture)) as GUITexture).enabled = false;
 			registerMultiUndo(SelectedObjects[0],"multiTrans");
 		}
 	}

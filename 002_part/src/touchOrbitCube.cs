@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits on CameraRigPrefab and orbits it while one finger or the left mouse button drags: a
-/// horizontal drag turns it about the vertical axis, a vertical drag tilts it. ResetCamera puts
+/// Sits on CameraRigPrefab and orbits it while one finger or the left mouse button drags from
+/// the model: a horizontal drag turns it about the vertical axis, a vertical drag tilts it. A drag
+/// that starts on a UI zone (SelectHighlight.isValidhitTestPosition) leaves it. ResetCamera puts
 /// the rig back to the rotation it had at Start.
 /// </summary>
 [System.Serializable]
@@ -13,6 +14,7 @@ public class touchOrbitCube : MonoBehaviour
 	private static touchOrbitCube rig;
 	private Quaternion startRotation;
 	private Vector3 lastPointer;
+	private bool pressedOnModel;
 	private float turn;
 	private float tilt;
 	// degrees turned for each pixel dragged
@@ -32,8 +34,9 @@ public class touchOrbitCube : MonoBehaviour
 	{
 		if(Input.GetMouseButtonDown(0)){
 			lastPointer=Input.mousePosition;
+			pressedOnModel=SelectHighlight.GetCHButtons().GetComponent<SelectHighlight>().isValidhitTestPosition(Input.mousePosition);
 		}
-		else if(Input.GetMouseButton(0)&&Input.touchCount<2){
+		else if(pressedOnModel&&Input.GetMouseButton(0)&&Input.touchCount<2){
 			Vector3 delta=Input.mousePosition-lastPointer;
 			lastPointer=Input.mousePosition;
 			if(delta.x!=0||delta.y!=0){

@@ -57,12 +57,16 @@ namespace UnityEngine
 		internal static List<DrawCommand> drawn = new List<DrawCommand>();
 		static readonly Stack<Vector2> offsets = new Stack<Vector2>();
 		static readonly Stack<Rect> clips = new Stack<Rect>();
+		/// <summary>Where the mouse button went down, in GUI coordinates.</summary>
+		static Vector2 pressedAt;
 
 		public static GUISkin skin { get; } = new GUISkin();
 
 		internal static void BeginFrame(Event frameEvent)
 		{
 			Event.current = frameEvent;
+			if (frameEvent.type == EventType.MouseDown)
+				pressedAt = frameEvent.mousePosition;
 			drawn = new List<DrawCommand>();
 			offsets.Clear();
 			clips.Clear();
@@ -98,11 +102,14 @@ namespace UnityEngine
 			drawn.Add(new DrawCommand { kind = kind, rect = rect, text = text, style = style });
 		}
 
-		/// <summary>A mouse release inside the rect, and inside what clips it, is the click; it uses the event.</summary>
+		/// <summary>
+		/// A mouse release inside the rect, and inside what clips it, of a press that began inside the rect
+		/// too, is the click; it uses the event.
+		/// </summary>
 		internal static bool Clicked(Rect rect)
 		{
 			Event e = Event.current;
-			if (e.type != EventType.MouseUp || !rect.Contains(e.mousePosition) || !clips.All(c => c.Contains(e.mousePosition)))
+			if (e.type != EventType.MouseUp || !rect.Contains(e.mousePosition) || !rect.Contains(pressedAt) || !clips.All(c => c.Contains(e.mousePosition)))
 				return false;
 			e.Use();
 			return true;
