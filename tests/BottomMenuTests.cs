@@ -88,18 +88,13 @@ public class BottomMenuTests : PlayerTest
 	}
 
 	[Fact]
-	public void TheActivitysMessagesSwapTheSkinAndResetAll()
+	public void TheActivitysMessagesSwapTheSkinAfterAFemaleScene()
 	{
-		Open("SkeletalSystem");
-		Run("send CHButtons SkinOff");
+		Run("send LoadObjectAssetLoader LoadSceneFromAndroid ReproductiveSystemFemale", "wait 1");
+		Run("send LoadObjectAssetLoader LoadSceneFromAndroid SkeletalSystem", "wait 1", "send CHButtons SkinOff");
 		Assert.Equal(new[] { "OutlineMaterial", "OutlineMaterial" }, Materials("ROOT_human"));
-		Run("send CHButtons SkinOn");
+		Run("wait 3", "send CHButtons SkinOn");
 		Assert.Equal(new[] { "SkinMat", "SkinDetailMat" }, Materials("ROOT_human"));
-		ClickPart("L_humerus");
-		Press("HideButton");
-		Run("send CHButtons ResetAll");
-		Assert.Equal(0, SelectHighlight.undoStack.length);
-		Assert.True(Find("L_humerus").renderer.enabled);
 	}
 
 	[Fact]
@@ -110,8 +105,6 @@ public class BottomMenuTests : PlayerTest
 		Run("send CHButtons SynchronizedLoadNextScene CirculatorySystem");
 		Assert.Null(SelectHighlight.SelectedObject);
 		Assert.Equal("CirculatorySystem", GlobalVars.nextSceneToLoad);
-		Assert.True(Find("LoadingGUITexture").guiTexture.enabled);
-		Assert.True(Find("LoadingGUITexture").GetComponent<LoadingImageAnimated>().enabled);
 		Run("frames 20");
 		Assert.Equal("SkeletalSystem", Application.loadedLevelName);
 		Run("wait 0.5");

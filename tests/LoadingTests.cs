@@ -59,6 +59,23 @@ public class LoadingTests : PlayerTest
 	}
 
 	[Fact]
+	public void LeavingTheBundleBuiltSceneWithItsWholeTreeSelectedShowsLoadingClearsAndLoads()
+	{
+		foreach (string leave in new[] { "LoadObjectAssetLoader LoadSceneFromAndroid", "CHButtons(Clone) SynchronizedLoadNextScene", "BottomMenu SynchronizedLoadNextScene" })
+		{
+			Run("load " + Scenes.BundledScene, "wait 3");
+			ClickPart("L_humerus");
+			Press("Skeleton system > ");
+			Assert.Equal(5, SelectHighlight.SelectedObjects.Length);
+			Run("send " + leave + " CirculatorySystem");
+			Assert.True(Find("LoadingGUITexture(Clone)").guiTexture.enabled);
+			Assert.Null(SelectHighlight.SelectedObjects);
+			Run("wait 1");
+			Assert.Equal("CirculatorySystem", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
 	public void TheOtherStartLoadsOnceAndItsLoadSceneClearsShowsLoadingAndLoads()
 	{
 		Example.Start(Scenes.NormalStart, log);
@@ -125,12 +142,15 @@ public class LoadingTests : PlayerTest
 	[Fact]
 	public void TheSceneSelectorsButtonsLoadTheirSystemsAndEscapeOpensIt()
 	{
-		Run("screen 2048 1536");
 		Open("SkeletalSystem");
 		Run("key Escape", "frames 1");
 		Assert.Equal("SceneSelector", Application.loadedLevelName);
-		foreach (string system in new[] { "Circulatory", "Digestive", "Endocrine", "Muscular", "Nervous", "Renal", "ReproductiveMale", "ReproductiveFemale", "Respiratory", "Skeletal" })
+		string[] systems = { "Circulatory", "Digestive", "Endocrine", "Muscular", "Nervous", "Renal", "ReproductiveMale", "ReproductiveFemale", "Respiratory", "Skeletal" };
+		foreach (string system in systems)
 		{
+			// the last four lie past the screen's edge until the scrollbar is dragged
+			if (System.Array.IndexOf(systems, system) >= 6)
+				Run("down 100 758", "drag 700 758", "up 700 758");
 			Press(system + "Button");
 			Run("frames 1");
 			Assert.Equal(system.StartsWith("Reproductive") ? system.Insert(12, "System") : system + "System", Application.loadedLevelName);

@@ -17,11 +17,13 @@ public class SmallScriptsTests : PlayerTest
 		Open("SkeletalSystem");
 		Run("send CHButtons ToggleLights");
 		Assert.Null(Find("DirectionalLight"));
-		Run("send CHButtons ToggleLights");
-		Assert.NotNull(Find("DirectionalLight"));
-		Run("send CHButtons TurnOffTheLights");
-		Assert.Null(Find("DirectionalLight"));
 		Run("send CHButtons TurnOnTheLights");
+		Assert.NotNull(Find("DirectionalLight"));
+		Run("send CHButtons ToggleLights");
+		Assert.Null(Find("DirectionalLight"));
+		Run("send CHButtons TurnOnTheLights", "send CHButtons TurnOffTheLights");
+		Assert.Null(Find("DirectionalLight"));
+		Run("send CHButtons ToggleLights");
 		Assert.NotNull(Find("DirectionalLight"));
 		Run("send CHButtons ExitUnity");
 		Assert.Null(Find("DirectionalLight"));

@@ -960,8 +960,10 @@ public class CHBottomButtons : MonoBehaviour
 	//
 	public IEnumerator DownloadAndCacheNextScene (string myPath, string nextScene, string myName)
 	{
-		GameObject.Find("LoadingGUITexture").guiTexture.enabled = true;
-		((Behaviour) GameObject.Find("LoadingGUITexture").GetComponent(typeof(LoadingImageAnimated))).enabled = true;
+		GameObject loading = GameObject.Find("LoadingGUITexture");
+		if (loading == null) loading = GameObject.Find("LoadingGUITexture(Clone)");
+		loading.guiTexture.enabled = true;
+		((Behaviour) loading.GetComponent(typeof(LoadingImageAnimated))).enabled = true;
 		print("Caching next system:"+nextScene);
 		// Version 2 in the cache key means a bundle cached under another version number is
 		// downloaded again. On error the loading overlay stays enabled.
@@ -1004,8 +1006,10 @@ public class CHBottomButtons : MonoBehaviour
 			ResetAll();
 			
 				GlobalVars.nextSceneToLoad = scene;
-				GameObject.Find("LoadingGUITexture").guiTexture.enabled = true;
-				((Behaviour) GameObject.Find("LoadingGUITexture").GetComponent(typeof(LoadingImageAnimated))).enabled = true;
+				GameObject loading = GameObject.Find("LoadingGUITexture");
+				if (loading == null) loading = GameObject.Find("LoadingGUITexture(Clone)");
+				loading.guiTexture.enabled = true;
+				((Behaviour) loading.GetComponent(typeof(LoadingImageAnimated))).enabled = true;
 			
 			isSceneChooserScrollingUp = false;
 				isSceneChooserScrollingDown = true;

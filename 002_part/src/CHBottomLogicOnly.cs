@@ -57,6 +57,7 @@ public class CHBottomLogicOnly : MonoBehaviour
 		if ((bool)GameObject.Find("ROOT_human"))
 		{
 			MaleMesh = GameObject.Find("ROOT_human").gameObject;
+			isMale = true;
 		}
 		if ((bool)GameObject.Find("female_Body"))
 		{
@@ -212,8 +213,10 @@ public class CHBottomLogicOnly : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator DownloadAndCacheNextScene(string myPath, string nextScene, string myName)
 	{
-		GameObject.Find("LoadingGUITexture").guiTexture.enabled = true;
-		((LoadingImageAnimated)GameObject.Find("LoadingGUITexture").GetComponent(typeof(LoadingImageAnimated))).enabled = true;
+		GameObject loading = GameObject.Find("LoadingGUITexture");
+		if (loading == null) loading = GameObject.Find("LoadingGUITexture(Clone)");
+		loading.guiTexture.enabled = true;
+		((LoadingImageAnimated)loading.GetComponent(typeof(LoadingImageAnimated))).enabled = true;
 		Debug.Log(RuntimeServices.Coerce(RuntimeServices.op_Addition("Caching next system:", nextScene), typeof(object)));
 		// The version number is part of the cache key, so raising it makes the bundle download
 		// again.
@@ -249,8 +252,10 @@ public class CHBottomLogicOnly : MonoBehaviour
 			((SelectHighlight)SelectHighlight.GetCHButtons().gameObject.GetComponent(typeof(SelectHighlight))).clearSelection();
 			ResetAll();
 			GlobalVars.nextSceneToLoad = scene;
-			GameObject.Find("LoadingGUITexture").guiTexture.enabled = true;
-			((LoadingImageAnimated)GameObject.Find("LoadingGUITexture").GetComponent(typeof(LoadingImageAnimated))).enabled = true;
+			GameObject loading = GameObject.Find("LoadingGUITexture");
+			if (loading == null) loading = GameObject.Find("LoadingGUITexture(Clone)");
+			loading.guiTexture.enabled = true;
+			((LoadingImageAnimated)loading.GetComponent(typeof(LoadingImageAnimated))).enabled = true;
 			isMenuUp = false;
 			// The half-second wait lets the loading image show before the async load starts.
 			yield return new WaitForSeconds(0.5f);

@@ -85,8 +85,7 @@ public class MobileQuality : MonoBehaviour
 		}
 		if (((UnityEngine.Object)_light))
 		{
-			// _lightToggle holds the inverse of the light's active state. TurnOff and TurnOn keep
-			// that pairing.
+			// _lightToggle holds the light's active state. TurnOff and TurnOn keep that pairing.
 			_light.gameObject.active = !_lightToggle;
 			_lightToggle = !_lightToggle;
 		}
@@ -102,7 +101,7 @@ public class MobileQuality : MonoBehaviour
 		if (((UnityEngine.Object)_light))
 		{
 			_light.gameObject.active = false;
-			_lightToggle = true;
+			_lightToggle = false;
 		}
 		return;
 	}
@@ -121,7 +120,7 @@ public class MobileQuality : MonoBehaviour
 		if (((UnityEngine.Object)_light))
 		{
 			_light.gameObject.active = true;
-			_lightToggle = false;
+			_lightToggle = true;
 		}
 		return;
 	}

@@ -61,6 +61,7 @@ public class initialBundleSceneLoad : MonoBehaviour {
 			// cache instead of downloaded.
 			WWW www = WWW.LoadFromCacheOrDownload (myPath, 4);
 			GameObject LoadingObject = GameObject.Find("LoadingGUITexture");
+			if( LoadingObject == null ) LoadingObject = GameObject.Find("LoadingGUITexture(Clone)");
 			LoadingObject.guiTexture.enabled =true;
 	        LoadingImageAnimated LoadingImageScript = LoadingObject.GetComponent<LoadingImageAnimated>();
 	        LoadingImageScript.enabled =true;

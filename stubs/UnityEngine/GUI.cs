@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine (Unity 4): immediate-mode GUI. Nothing is drawn: every control goes into
-// the frame's draw list, and a button answers the frame's one event.
+// the frame's draw list, and a button or a scroll view's scrollbar answers the frame's one event.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -143,10 +143,17 @@ namespace UnityEngine
 			Pop();
 		}
 
-		/// <summary>Shifts the content by the scroll position and clips it to the view; the position is kept.</summary>
+		/// <summary>
+		/// Shifts the content by the scroll position and clips it to the view. Content wider than the view
+		/// has a horizontal scrollbar along the view's bottom 20 pixels: a left drag that began on it moves the
+		/// position by the drag scaled from the bar to the content, within the content's width.
+		/// </summary>
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
 			Rect view = Place(position);
+			Event e = Event.current;
+			if (viewRect.width > position.width && e.type == EventType.MouseDrag && Input.GetMouseButton(0) && new Rect(view.x, view.yMax - 20, view.width, 20).Contains(pressedAt))
+				scrollPosition.x = Mathf.Clamp(scrollPosition.x + e.delta.x * viewRect.width / position.width, 0, viewRect.width - position.width);
 			Push(new Vector2(view.x, view.y) - scrollPosition, view);
 			return scrollPosition;
 		}
