@@ -24,7 +24,7 @@ public static class Example
 		Host.Reset();
 		ResetStatics();
 		Host.log = output;
-		Host.assetRoot = Environment.GetEnvironmentVariable("ASSET_ROOT") ?? FindAssetRoot();
+		Host.assetRoot = FindAssetRoot();
 		Host.activity = activity = new Activity();
 		Host.webCamDevices = new[] { new WebCamDevice { name = "back", isFrontFacing = false }, new WebCamDevice { name = "front", isFrontFacing = true } };
 		Screen.width = 1024;

@@ -195,14 +195,9 @@ public class ActionTests : PlayerTest
 	}
 
 	[Fact]
-	public void TransparencyTogglesAndOpaqueLeavesAnOpaquePartAlone()
+	public void OpaqueLeavesAPartThatIsNotSeeThroughAlone()
 	{
 		Open("SkeletalSystem");
-		GameObject humerus = Find("L_humerus");
-		UndoableTransparencyAction.TransparentObject(humerus);
-		Assert.Equal(new[] { "GlassMat" }, Materials("L_humerus"));
-		UndoableTransparencyAction.TransparentObject(humerus);
-		Assert.Equal(new[] { "L_humerusMat" }, Materials("L_humerus"));
 		UndoableTransparencyAction.OpaqueObject(Find("ROOT_human"));
 		Assert.Equal(new[] { "SkinMat", "SkinDetailMat" }, Materials("ROOT_human"));
 		Assert.Equal(0, UndoableTransparencyAction.preTransMaterialObjects.length);

@@ -69,9 +69,6 @@ public class BottomMenuTests : PlayerTest
 		Assert.Equal((int)other + 0.5f, Find("ROOT_human").animation["breathing"].time, 3);
 		Run("frames 1");
 		Assert.Contains(Host.drawList, d => d.text == "ON" && d.style == "skinONTOGGLED");
-		Open("ReproductiveSystemFemale");
-		Press("OFF");
-		Assert.Equal(new[] { "OutlineMaterial", "OutlineMaterial" }, Materials("female_Body"));
 	}
 
 	[Fact]

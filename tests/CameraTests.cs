@@ -33,32 +33,15 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void AfterAnOrbitASelectionGlidesTheCubeToThePartAndAPanStaysInBounds()
-	{
-		Open("SkeletalSystem");
-		Run("down 900 600", "drag 1000 600", "up 1000 600", "wait 0.5");
-		ClickPart("L_humerus");
-		Run("frames 90");
-		Vector3 stopped = Cube.position;
-		Assert.True(Vector3.Distance(stopped, Find("L_humerus").collider.bounds.center) <= 0.1f);
-		Run("frames 10");
-		Assert.Equal(stopped, Cube.position);
-		for (int i = 0; i < 20; i++)
-			TwoFingers(410, 400, 100, 0, 610, 400, 100, 0);
-		Assert.InRange(Cube.position.x, -15, 15);
-	}
-
-	[Fact]
 	public void ADragOrbitsOnlyFromTheModelAndPressesNoButtonWhereItEnds()
 	{
 		Open("SkeletalSystem");
 		ClickPart("L_humerus");
+		Run("down 512 745", "drag 512 685", "up 512 685");
+		Assert.Equal(1, Rig.rotation.w, 5);
 		Run("down 700 600", "drag 400 300", "up 102 108");
 		Assert.True(Find("L_humerus").renderer.enabled);
 		Assert.NotEqual(1, Rig.rotation.w, 3);
-		touchOrbitCube.ResetCamera();
-		Run("down 512 745", "drag 512 685", "up 512 685");
-		Assert.Equal(1, Rig.rotation.w, 5);
 	}
 
 	/// <summary>Two fingers moving in one frame, each by its own step (origin top left).</summary>

@@ -28,7 +28,7 @@ public class LoadingTests : PlayerTest
 		Assert.Equal("SkeletalSystem", Application.loadedLevelName);
 		Assert.NotNull(GlobalVars.cachedBundle);
 		Assert.Equal("SkeletalSystem", GlobalVars.currentScene);
-		// a system whose bundle is not on the server still loads
+		// a system whose bundle is not on the server goes on with no bundle and still loads
 		FromAndroid("NervousSystem");
 		Assert.Equal("NervousSystem", Application.loadedLevelName);
 		Assert.Null(GlobalVars.cachedBundle);

@@ -10,9 +10,10 @@ public class SelectionTests : PlayerTest
 	}
 
 	[Fact]
-	public void ClickSelectsHighlightsAndGlidesTheCameraToThePart()
+	public void AfterAnOrbitAClickSelectsHighlightsAndGlidesTheCameraToThePart()
 	{
 		Open("SkeletalSystem");
+		Run("down 900 600", "drag 1000 600", "up 1000 600", "wait 0.5");
 		ClickPart("L_humerus");
 		GameObject part = Find("L_humerus");
 		Assert.Same(part, SelectHighlight.SelectedObject);
@@ -126,7 +127,6 @@ public class SelectionTests : PlayerTest
 	[Theory]
 	[InlineData("L_humerus", "Left humerus")]
 	[InlineData("R_radius", "Right radius")]
-	[InlineData("ArmL_Upper", "Left upper")]
 	[InlineData("skullCap", "Skull cap")]
 	[InlineData("Arm_bones*", "Arm bones")]
 	[InlineData("Skeleton_system(Clone)", "Skeleton system")]

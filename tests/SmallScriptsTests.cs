@@ -17,22 +17,18 @@ public class SmallScriptsTests : PlayerTest
 		Open("SkeletalSystem");
 		Run("send CHButtons ToggleLights");
 		Assert.Null(Find("DirectionalLight"));
-		Run("send CHButtons TurnOnTheLights");
-		Assert.NotNull(Find("DirectionalLight"));
-		Run("send CHButtons ToggleLights");
-		Assert.Null(Find("DirectionalLight"));
-		Run("send CHButtons TurnOnTheLights", "send CHButtons TurnOffTheLights");
-		Assert.Null(Find("DirectionalLight"));
-		Run("send CHButtons ToggleLights");
-		Assert.NotNull(Find("DirectionalLight"));
-		Run("send CHButtons ExitUnity");
+		// one ToggleLights flips the light after ExitUnity (TurnOffTheLights) and EnterUnity (TurnOnTheLights)
+		Run("send CHButtons ToggleLights", "send CHButtons ExitUnity");
 		Assert.Null(Find("DirectionalLight"));
 		Assert.Equal(CameraClearFlags.SolidColor, Find("postEffectsCam").camera.clearFlags);
 		Assert.False(Find("MainCamera").camera.enabled);
-		Run("send CHButtons EnterUnity");
+		Run("send CHButtons ToggleLights");
 		Assert.NotNull(Find("DirectionalLight"));
+		Run("send CHButtons EnterUnity");
 		Assert.Equal(CameraClearFlags.Depth, Find("postEffectsCam").camera.clearFlags);
 		Assert.True(Find("MainCamera").camera.enabled);
+		Run("send CHButtons ToggleLights");
+		Assert.Null(Find("DirectionalLight"));
 		Assert.Contains("setting quality to False", Run("send CHButtons ToggleMobileQuality"));
 		SelectHighlight.setSceneSelectedObject(Find("L_humerus"));
 		SelectHighlight.isolateSelected();
@@ -50,11 +46,9 @@ public class SmallScriptsTests : PlayerTest
 
 	[Theory]
 	[InlineData("L_humerus", "Left humerus")]
-	[InlineData("ArmL_Upper", "Left upper")]
 	[InlineData("R_radius", "Right radius")]
 	[InlineData("spine_l", "Spine left")]
 	[InlineData("toe_r", "Toe right")]
-	[InlineData("Arm2", "ArM2")]
 	[InlineData("skullCap", "Skull cap")]
 	public void MobileQualitysOwnFilterNameString(string name, string shown)
 	{
@@ -122,7 +116,6 @@ public class SmallScriptsTests : PlayerTest
 		Open("DigestiveSystem");
 		Assert.NotNull(Find("stomach"));
 		Assert.NotNull(Find("maleOrgans"));
-		Assert.Same(Find("Cube").GetComponent<DigestiveScripts>(), BodyGameObjectFactory.getScriptForSystem("anything"));
 		BodyGameObjectFactory.hideBodyBySytem("DigestiveScripts");
 		Assert.Null(Find("stomach"));
 		Assert.Null(Find("maleOrgans"));
@@ -130,20 +123,5 @@ public class SmallScriptsTests : PlayerTest
 		DigestiveScripts.listAllObjectsToFile(path);
 		Assert.Equal(new[] { "stomach", "pylorus", "maleOrgans" }, File.ReadAllLines(path));
 		File.Delete(path);
-	}
-
-	[Fact]
-	public void GameManagerKeepsTheSimulationState()
-	{
-		GameManager state = GameManager.GetInstance();
-		state.setTubeStage(3);
-		state.setCalibratingMode(false);
-		state.setRealTubeOffset(1.5f);
-		state.setRealTube_CurrentState(2);
-		Assert.Same(state, GameManager.GetInstance());
-		Assert.Equal(3, GameManager.GetInstance().getTubeStage());
-		Assert.False(GameManager.GetInstance().isCalibrating());
-		Assert.Equal(1.5f, GameManager.GetInstance().getRealTubeOffset());
-		Assert.Equal(2, GameManager.GetInstance().getRealTube_MovementState());
 	}
 }

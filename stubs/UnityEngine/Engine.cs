@@ -42,7 +42,7 @@ namespace UnityEngine
 		/// <summary>What the last frame's OnGUI drew, with the enabled GUITextures and GUITexts.</summary>
 		public static List<DrawCommand> drawList = new List<DrawCommand>();
 
-		public static IEnumerable<GameObject> Live()
+		internal static IEnumerable<GameObject> Live()
 		{
 			return objects.Where(o => o.activeInHierarchy).ToArray();
 		}

@@ -102,10 +102,9 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		internal override Bounds localBounds { get { return new Bounds(center, size); } }
+		internal override Bounds localBounds { get { return new Bounds(Vector3.zero, size); } }
 	}
 
 	public class MeshCollider : Collider
@@ -130,7 +129,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
 
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
@@ -148,7 +146,7 @@ namespace UnityEngine
 				if (collider.enabled && collider.bounds.IntersectRay(ray, out distance) && distance < nearest)
 				{
 					nearest = distance;
-					hitInfo = new RaycastHit { collider = collider, distance = distance, point = ray.origin + ray.direction * distance };
+					hitInfo = new RaycastHit { collider = collider, point = ray.origin + ray.direction * distance };
 				}
 			}
 			return hitInfo.collider != null;
