@@ -74,6 +74,10 @@ public class ActionTests : PlayerTest
 		Run("wait 0.5");
 		ClickPart("R_radius");
 		Assert.Equal("L_humerus", SelectHighlight.SelectedObject.name);
+		// the activity's setTransparent ends the isolation and makes the isolated part see-through
+		Assert.DoesNotContain("Exception", Run("send CHButtons setTransparent true"));
+		Assert.False(SelectHighlight.isIsolating);
+		Assert.Equal(new[] { "GlassMat" }, Materials("L_humerus"));
 	}
 
 	[Fact]

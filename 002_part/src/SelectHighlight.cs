@@ -446,7 +446,7 @@ public class SelectHighlight : MonoBehaviour
 		RaycastHit hit=new RaycastHit();
 		bool didHit=false;
 		//multitouch raycasting expanding from one pixel to 3 to each corner
-		for (int i = 0; i < 3; i++){
+		for (int i = 0; i < 3 && !didHit; i++){
 
 			for (int j = 0; j < 3;j++){
 				
@@ -523,7 +523,7 @@ public class SelectHighlight : MonoBehaviour
 		Ray ray;
 		RaycastHit hit=new RaycastHit();
 		bool foundHit=false;
-		for(int i=0;i<5;i++){
+		for(int i=0;i<5&&!foundHit;i++){
 			for(int j=0;j<5;j++){
 				ray =startCamera.ScreenPointToRay(new Vector2(mousePos.x+i,mousePos.y+j));
 				if(Physics.Raycast(ray,out hit)){
@@ -907,7 +907,10 @@ public class SelectHighlight : MonoBehaviour
 	{
 		if(SelectedObject){
 			if(isIsolating==true){
+				// The isolation's undo clears the selection, so the part is kept across it.
+				GameObject isolated=SelectedObject;
 				stopLastIsolation();
+				SelectedObject=isolated;
 				}
             SelectedFixMisplacedMesh();
 			UndoableHighlightAction.UnHighlightMat(SelectedObject);
