@@ -24,10 +24,13 @@ public class LoadingTests : PlayerTest
 		Assert.Matches("^Downloading [1-9][0-9]%$", LoadingImageAnimated.LoadingText);
 		Run("frames 5");
 		Assert.Equal("Loading Scene:  SkeletalSystem", LoadingImageAnimated.LoadingText);
-		Run("frames 2");
+		// a second request while the level loads is ignored
+		Run("send LoadObjectAssetLoader LoadSceneFromAndroid CirculatorySystem", "frames 2");
 		Assert.Equal("SkeletalSystem", Application.loadedLevelName);
 		Assert.NotNull(GlobalVars.cachedBundle);
 		Assert.Equal("SkeletalSystem", GlobalVars.currentScene);
+		Run("wait 0.5");
+		Assert.Equal("SkeletalSystem", Application.loadedLevelName);
 		// a system whose bundle is not on the server goes on with no bundle and still loads
 		FromAndroid("NervousSystem");
 		Assert.Equal("NervousSystem", Application.loadedLevelName);

@@ -97,10 +97,9 @@ public class initialBundleSceneLoad : MonoBehaviour {
 			if( Application.loadedLevelName != "initialEmptyBundleScene")
 				//deselect any highlighted objects:
 				(SelectHighlight.GetCHButtons().gameObject.GetComponent(typeof(SelectHighlight)) as SelectHighlight).clearSelection();
-			// The coroutine is started but not awaited, so isLoading is false again in the same
-			// frame.
+			// The load is awaited, so a second request is ignored until the level has loaded.
 			isLoading = true;
-            StartCoroutine(LoadAsync(myName));
+            yield return StartCoroutine(LoadAsync(myName));
             isLoading = false;
 	}
 	
