@@ -150,6 +150,13 @@ public class BottomMenuTests : PlayerTest
 		logic.SkinOff();
 		logic.SkinOn();
 		Assert.Equal(new[] { "SkinMat", "SkinDetailMat" }, Materials("ROOT_human"));
+		// with a female body beside the male one, the male alone loses and gets back its skin
+		new GameObject("female_Body").AddComponent<SkinnedMeshRenderer>().materials = new[] { new Material(Shader.Find("Diffuse")) { name = "FemaleSkinMat" } };
+		logic.Start();
+		logic.SkinOff();
+		logic.SkinOn();
+		Assert.Equal(new[] { "SkinMat", "SkinDetailMat" }, Materials("ROOT_human"));
+		Assert.Equal(new[] { "FemaleSkinMat" }, Materials("female_Body"));
 		Open("ReproductiveSystemFemale");
 		logic = Find("CHButtons").GetComponent<CHBottomLogicOnly>();
 		logic.SkinOff();

@@ -468,7 +468,7 @@ public class CHBottomButtons : MonoBehaviour
 				for(int i = 0; i < anims.Length; i++)
 					{
 					Animation anim = anims[i];
-					if(anim.animation["breathing"] != null && ! System.Object.Equals(anim, GetTopParent (MaleMesh).animation["breathing"]))
+					if(anim.animation["breathing"] != null && ! System.Object.Equals(anim, GetTopParent (MaleMesh).animation))
 						{
 						time = (int) anim.animation["breathing"].time;
 						break;

@@ -62,8 +62,7 @@ public class CHBottomLogicOnly : MonoBehaviour
 		if ((bool)GameObject.Find("female_Body"))
 		{
 			FemaleMesh = GameObject.Find("female_Body").gameObject;
-			// A female body in the scene marks it as female even when a male root was also found;
-			// SkinOn then restores skin on the female mesh.
+			// A female body in the scene marks it as female even when a male root was also found.
 			isMale = false;
 		}
 		isIPADHD = getIsIpadHD();
@@ -163,7 +162,7 @@ public class CHBottomLogicOnly : MonoBehaviour
 		isSkin = true;
 		isGlass = false;
 		isBodyNone = false;
-		if ((bool)(isMale ? MaleMesh : null))
+		if ((bool)MaleMesh)
 		{
 			MaleMesh.renderer.materials = skinMats;
 			int myTime = 0;
@@ -173,7 +172,7 @@ public class CHBottomLogicOnly : MonoBehaviour
 			for (int i = 0; i < ((Array)array).Length; i++)
 			{
 				Animation animation = array[i];
-				if (animation.animation["breathing"] != null && !RuntimeServices.EqualityOperator((object)animation, (object)GetTopParent(MaleMesh).animation["breathing"]))
+				if (animation.animation["breathing"] != null && !RuntimeServices.EqualityOperator((object)animation, (object)GetTopParent(MaleMesh).animation))
 				{
 					// The cast drops the fraction, so 3.8 seconds becomes 3 and the body resumes
 					// at 3.5.
