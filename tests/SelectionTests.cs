@@ -30,6 +30,19 @@ public class SelectionTests : PlayerTest
 	}
 
 	[Fact]
+	public void VertexLitHighlightingGivesThePartItsShaderBackWhenAnotherIsSelected()
+	{
+		Open("SkeletalSystem");
+		UndoableHighlightAction.usesVertexLitHighlight = true;
+		ClickPart("L_humerus");
+		Assert.Equal("VertexLit", Find("L_humerus").renderer.material.shader.name);
+		Run("wait 0.5");
+		ClickPart("skullCap");
+		Assert.Same(Find("skullCap"), SelectHighlight.SelectedObject);
+		Assert.Equal("Diffuse", Find("L_humerus").renderer.material.shader.name);
+	}
+
+	[Fact]
 	public void ClickingTheSelectedPartAgainSelectsItsWholeTree()
 	{
 		Open("SkeletalSystem");

@@ -112,11 +112,13 @@ public class UndoableHighlightAction : MonoBehaviour {
 	}
 	
 	public static void ApplyVertexLit(GameObject @object) { // highlights an object with bright light
-		// Clone keeps the original materials for RemoveVertexLit before the shader is swapped
-		// below.
+		// Clone keeps the original materials for RemoveVertexLit; the shader is swapped below on
+		// copies of them.
 		prevMats = (Material[])@object.renderer.materials.Clone();
 	
 		Material[] materials = @object.renderer.materials;
+		for( int i = 0; i < materials.Length; i++)
+			materials[i] = new Material(materials[i]);
 		foreach( Material m in materials){
 			m.shader = Shader.Find("VertexLit");
 			m.SetColor ("_Diffuse", Color.yellow);

@@ -29,6 +29,15 @@ namespace UnityEngine
 			this.shader = shader;
 		}
 
+		/// <summary>A new material with the source's name, shader and properties.</summary>
+		public Material(Material source)
+		{
+			name = source.name;
+			shader = source.shader;
+			color = source.color;
+			mainTexture = source.mainTexture;
+		}
+
 		public void SetColor(string propertyName, Color color)
 		{
 			if (propertyName == "_Color")
