@@ -25,7 +25,10 @@ public class BottomMenuTests : PlayerTest
 		Run("wait 0.5", "down 512 750", "drag 512 730", "drag 512 710");
 		Assert.Equal(670, Menu.menuPos.y);
 		Assert.True(CHBottomButtons.isMenuPulling);
-		Run("up 512 710", "frames 120");
+		// within 40 pixels of the raised bar's top it snaps up instead of following the finger on
+		Run("drag 512 680", "drag 512 650", "drag 512 620", "drag 512 590", "drag 512 565", "drag 512 540");
+		Assert.True(CHBottomButtons.isMenuUp);
+		Run("up 512 540", "frames 120");
 		Assert.True(CHBottomButtons.isMenuUp);
 		Assert.Equal(528, Menu.menuPos.y, 0);
 	}
@@ -49,6 +52,15 @@ public class BottomMenuTests : PlayerTest
 		Assert.Contains("activity: LoadScene CirculatorySystem", log.ToString());
 		Run("frames 40");
 		Assert.Equal("CirculatorySystem", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void OnALargeScreenTheChoosersScrollbarBringsTheLastTileOnScreen()
+	{
+		Run("screen 2048 1536");
+		Open("SkeletalSystem");
+		Run("click 1024 1500", "frames 120", "down 100 1516", "drag 1900 1516", "up 1900 1516");
+		Assert.InRange(Host.drawList.Single(d => d.style == "SkeletalButton").rect.xMax, 0, 1928);
 	}
 
 	[Fact]

@@ -513,14 +513,14 @@ public class CHBottomButtons : MonoBehaviour
 			startY = 170;
 			widthOffset = 120;
 		}
-		scrollPosition = GUI.BeginScrollView (new Rect (0, menuPos.y+startY, Screen.width-widthOffset, myWidth), scrollPosition, new Rect (0, 0, 2100,myHeight));
+		scrollPosition = GUI.BeginScrollView (new Rect (0, menuPos.y+startY, Screen.width-widthOffset, myWidth), scrollPosition, new Rect (0, 0, 2100*WIDTH/160,myHeight));
 		
 		// The activity handle is created again on every OnGUI pass while the chooser is shown.
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		// Each tile's offset is (WIDTH+10)*index: with a width of 160 the eleventh tile starts at
-		// 1700. The isScrollingSceneChooser check stops a drag that ends over a tile from being
-		// taken as a selection.
+		// 1700, inside content that is 2100 wide for such tiles. The isScrollingSceneChooser check
+		// stops a drag that ends over a tile from being taken as a selection.
 		if (GUI.Button (new Rect (0,0,WIDTH,HEIGHT), "", AllSystemsButton) && isScrollingSceneChooser==false) {
 			currentActivity.Call("LoadScene","AllBodySystems");
 		}
@@ -775,6 +775,8 @@ public class CHBottomButtons : MonoBehaviour
 	public void MenuDownInputDownTests(Vector2 pos)
 	{
 		var MENU_DOWNY = MENU_UP_Y_VALUE+10;
+		// As in MenuUpInputUpTests, the up-bar height becomes a top-origin y.
+		MENU_DOWNY = Screen.height - MENU_DOWNY;
 		var arrowRect = GetArrowUpBoxRect();
 
 		if(arrowRect.Contains(pos))
@@ -966,12 +968,14 @@ public class CHBottomButtons : MonoBehaviour
 		((Behaviour) loading.GetComponent(typeof(LoadingImageAnimated))).enabled = true;
 		print("Caching next system:"+nextScene);
 		// Version 2 in the cache key means a bundle cached under another version number is
-		// downloaded again. On error the loading overlay stays enabled.
+		// downloaded again. On error the loading overlay is hidden again.
 		var www = WWW.LoadFromCacheOrDownload(myPath, 2);
 		yield return www;
 		if (www.error != null)
 		{
 			Debug.Log(www.error);
+			loading.guiTexture.enabled = false;
+			((Behaviour) loading.GetComponent(typeof(LoadingImageAnimated))).enabled = false;
 			yield break;
 		}
 		AssetBundle bundle = www.assetBundle;

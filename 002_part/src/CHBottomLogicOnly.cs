@@ -224,6 +224,8 @@ public class CHBottomLogicOnly : MonoBehaviour
 		if (www.error != null)
 		{
 			Debug.Log(RuntimeServices.Coerce(www.error, typeof(object)));
+			loading.guiTexture.enabled = false;
+			((LoadingImageAnimated)loading.GetComponent(typeof(LoadingImageAnimated))).enabled = false;
 			yield break;
 		}
 		AssetBundle bundle = www.assetBundle;
