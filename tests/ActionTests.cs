@@ -144,6 +144,8 @@ public class ActionTests : PlayerTest
 	{
 		Open("SkeletalSystem");
 		Assert.Contains(Host.drawList, d => d.text == "Interactive Human Body" && d.style == "titleTextStyle");
+		// a tablet's help button is two thirds of the 60 pixels
+		Assert.Equal(new Rect(974, 154, 40, 40).ToString(), Host.drawList.Single(d => d.style == "helpButtonStyle").rect.ToString());
 		Run("screen 2048 1536");
 		Open("SkeletalSystem");
 		Assert.Contains(Host.drawList, d => d.text == "Interactive Human Body" && d.style == "titleTextStyleHD");

@@ -93,7 +93,8 @@ public class APButtons : MonoBehaviour
 		// Hi-res is tied to the HD tablet check, so every non-HD device takes the halved back
 		// button size below.
 		isHiRes = (bool)isTabletHD;
-		isPhone = getIsPhone();
+		// The phone check asks the Android activity, so it is made on Android only.
+		isPhone = isAndroid && getIsPhone();
 		
 		GameObject loadObj = GameObject.Find("LoadObjectAssetLoader");
 		
@@ -117,7 +118,8 @@ public class APButtons : MonoBehaviour
 		// Device flags are read again on the first GUI pass, after Start has run.
 		if(!initialized){
 			isTabletHD = getIsTabletHD();
-			isPhone = getIsPhone();
+			isTablet = getIsTablet();
+			isPhone = isAndroid && getIsPhone();
 			initialized = true;
 		}
 		
@@ -314,10 +316,13 @@ public class APButtons : MonoBehaviour
 			isShowingHelp = true;
 			ShowHelpGUI();
 
-			// Calls the activity's Help method on every platform, not only Android.
-			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-			jo.Call("Help");
+			// Hands the help request to the host Android activity, as the back button does.
+			if(isAndroid)
+			{
+				AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+				AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+				jo.Call("Help");
+			}
 
 		}
 		
