@@ -133,7 +133,7 @@ public class LoadAssetBunles : MonoBehaviour
 			}
 			GameObject obj = (GameObject)Instantiate(request.asset);
 			obj.transform.localScale = initialScale;
-			bundle.Unload(true);
+			bundle.Unload(false);
 			if (needCollisions != 0)
 			{
 				addCollisionMeshToAllMeshes();
