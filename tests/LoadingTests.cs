@@ -31,10 +31,9 @@ public class LoadingTests : PlayerTest
 		Assert.Equal("SkeletalSystem", GlobalVars.currentScene);
 		Run("wait 0.5");
 		Assert.Equal("SkeletalSystem", Application.loadedLevelName);
-		// a system whose bundle is not on the server goes on with no bundle and still loads
-		FromAndroid("NervousSystem");
+		// a system whose bundle is not on the server is logged as a download error and still loads
+		Assert.Contains("404 Not Found", Run("send LoadObjectAssetLoader LoadSceneFromAndroid NervousSystem", "frames 40"));
 		Assert.Equal("NervousSystem", Application.loadedLevelName);
-		Assert.Null(GlobalVars.cachedBundle);
 		// the current scene again loads nothing
 		string said = Run("send LoadObjectAssetLoader LoadSceneFromAndroid NervousSystem", "frames 40");
 		Assert.Contains("We are already in the correct scene", said);

@@ -67,7 +67,8 @@ public class initialBundleSceneLoad : MonoBehaviour {
 	        LoadingImageScript.enabled =true;
 	        bool startedDownload = false;
 
-			while(! www.isDone){	
+			// A failed download is already done, so its error also keeps the loop going.
+			while(! www.isDone || www.error != null){	
                 // On a download error the scene name is loaded directly as a level, then the
                 // loading UI is hidden.
                 if(www.error != null) {
