@@ -132,7 +132,7 @@ public class SelectionTests : PlayerTest
 	public void ATapOnAThinPartPicksItAndNotThePartRightBesideIt()
 	{
 		Open("SkeletalSystem");
-		// thin rods seen end-on: the humerus about 5 pixels wide, the radius the next 8 pixels to its right
+		// thin upright rods: the humerus about 5 pixels wide, the radius over the next 8 pixels to its right
 		Find("L_humerus").GetComponent<BoxCollider>().size = new Vector3(0.06f, 2, 0.06f);
 		Find("R_radius").transform.localPosition = new Vector3(-2.4f, 1, 0);
 		Find("R_radius").GetComponent<BoxCollider>().size = new Vector3(0.1f, 2, 0.1f);
