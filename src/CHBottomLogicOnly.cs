@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
-using Array = System.Array;
 
 [Serializable]
 public class CHBottomLogicOnly : MonoBehaviour
@@ -118,8 +115,8 @@ public class CHBottomLogicOnly : MonoBehaviour
 			skinMats = MaleMesh.renderer.materials;
 			Material[] xs = MaleMesh.renderer.materials;
 			// One outline slot per submesh keeps the material count equal to the original.
-			Material[] materials = new Material[Extensions.get_length((Array)xs)];
-			for (int i = 0; i < Extensions.get_length((Array)xs); i++)
+			Material[] materials = new Material[xs.Length];
+			for (int i = 0; i < xs.Length; i++)
 			{
 				materials[i] = OutlineMaterial;
 			}
@@ -135,8 +132,8 @@ public class CHBottomLogicOnly : MonoBehaviour
 		{
 			skinMats = FemaleMesh.renderer.materials;
 			Material[] xs2 = FemaleMesh.renderer.materials;
-			Material[] materials2 = new Material[Extensions.get_length((Array)xs2)];
-			for (int j = 0; j < Extensions.get_length((Array)xs2); j++)
+			Material[] materials2 = new Material[xs2.Length];
+			for (int j = 0; j < xs2.Length; j++)
 			{
 				materials2[j] = OutlineMaterial;
 			}
@@ -169,10 +166,10 @@ public class CHBottomLogicOnly : MonoBehaviour
 			// The first other animation with a "breathing" or "Take 001" clip gives the time to
 			// resume from, so the body rejoins the rest of the scene's motion.
 			Animation[] array = (Animation[])UnityEngine.Object.FindObjectsOfType(typeof(Animation));
-			for (int i = 0; i < ((Array)array).Length; i++)
+			for (int i = 0; i < array.Length; i++)
 			{
 				Animation animation = array[i];
-				if (animation.animation["breathing"] != null && !RuntimeServices.EqualityOperator((object)animation, (object)GetTopParent(MaleMesh).animation))
+				if (animation.animation["breathing"] != null && animation != GetTopParent(MaleMesh).animation)
 				{
 					// The cast drops the fraction, so 3.8 seconds becomes 3 and the body resumes
 					// at 3.5.
@@ -192,7 +189,7 @@ public class CHBottomLogicOnly : MonoBehaviour
 				// This assumes the top parent has a "breathing" clip whenever it has an Animation.
 				gameObject.animation["breathing"].time = (float)myTime + 0.5f;
 			}
-			Debug.Log(RuntimeServices.Coerce(RuntimeServices.op_Addition("myTime", myTime), typeof(object)));
+			Debug.Log("myTime" + myTime);
 		}
 		else if ((bool)FemaleMesh)
 		{
@@ -216,14 +213,14 @@ public class CHBottomLogicOnly : MonoBehaviour
 		if (loading == null) loading = GameObject.Find("LoadingGUITexture(Clone)");
 		loading.guiTexture.enabled = true;
 		((LoadingImageAnimated)loading.GetComponent(typeof(LoadingImageAnimated))).enabled = true;
-		Debug.Log(RuntimeServices.Coerce(RuntimeServices.op_Addition("Caching next system:", nextScene), typeof(object)));
+		Debug.Log("Caching next system:" + nextScene);
 		// The version number is part of the cache key, so raising it makes the bundle download
 		// again.
 		WWW www = WWW.LoadFromCacheOrDownload(myPath, 2);
 		yield return www;
 		if (www.error != null)
 		{
-			Debug.Log(RuntimeServices.Coerce(www.error, typeof(object)));
+			Debug.Log(www.error);
 			loading.guiTexture.enabled = false;
 			((LoadingImageAnimated)loading.GetComponent(typeof(LoadingImageAnimated))).enabled = false;
 			yield break;
@@ -232,10 +229,10 @@ public class CHBottomLogicOnly : MonoBehaviour
 		AssetBundleRequest request = bundle.LoadAsync(myName, typeof(GameObject));
 		while (!request.isDone)
 		{
-			Debug.Log(RuntimeServices.Coerce(RuntimeServices.op_Addition("%: ", request.progress), typeof(object)));
+			Debug.Log("%: " + request.progress);
 			yield return null;
 		}
-		Debug.Log(RuntimeServices.Coerce(RuntimeServices.op_Addition("Finished Caching system:", nextScene), typeof(object)));
+		Debug.Log("Finished Caching system:" + nextScene);
 		GlobalVars.nextSceneToLoad = nextScene;
 		GlobalVars.cachedPath = myPath;
 		GlobalVars.cachedBundle = bundle;

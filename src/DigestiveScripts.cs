@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using Array = System.Array;
 
 [Serializable]
 public class DigestiveScripts : MonoBehaviour
@@ -30,7 +28,7 @@ public class DigestiveScripts : MonoBehaviour
 	public static void showAllGameObjects()
 	{
 		// Start must have run first, and every entry must be assigned, or these loops fail.
-		for (int i = 0; i < Extensions.get_length((Array)GameObjects); i++)
+		for (int i = 0; i < GameObjects.Length; i++)
 		{
 			GameObject gameObject = GameObjects[i];
 			gameObject.SetActiveRecursively(true);
@@ -39,7 +37,7 @@ public class DigestiveScripts : MonoBehaviour
 
 	public static void hideAllGameObjects()
 	{
-		for (int i = 0; i < Extensions.get_length((Array)GameObjects); i++)
+		for (int i = 0; i < GameObjects.Length; i++)
 		{
 			GameObject gameObject = GameObjects[i];
 			gameObject.SetActiveRecursively(false);
@@ -52,7 +50,7 @@ public class DigestiveScripts : MonoBehaviour
 	public static void listAllObjectsToFile(string filePath)
 	{
 		System.IO.StreamWriter file = new System.IO.StreamWriter(filePath);
-		for (int i = 0; i < Extensions.get_length((Array)GameObjects); i++)
+		for (int i = 0; i < GameObjects.Length; i++)
 		{
 			Transform[] tree = GameObjects[i].GetComponentsInChildren<Transform>(true);
 			for (int j = 0; j < tree.Length; j++)

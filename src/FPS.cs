@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -22,7 +21,7 @@ public class FPS : MonoBehaviour
 	{
 		if (!guiText)
 		{
-			UnityEngine.MonoBehaviour.print("FramesPerSecond needs a GUIText component!");
+			print("FramesPerSecond needs a GUIText component!");
 			enabled = false;
 		}
 		else
@@ -41,7 +40,7 @@ public class FPS : MonoBehaviour
 		// With the 0.5 default, 30 frames at 60 fps report 60.00 about twice a second.
 		if (!(timeleft > 0f))
 		{
-			guiText.text = RuntimeServices.op_Addition(string.Empty, (accum / (float)frames).ToString("f2"));
+			guiText.text = (accum / frames).ToString("f2");
 			timeleft = updateInterval;
 			accum = 0f;
 			frames = 0;

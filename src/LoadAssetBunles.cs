@@ -1,8 +1,6 @@
 using System.Collections;
 using System;
 using UnityEngine;
-using Boo.Lang;
-using UnityScript.Lang;
 
 [Serializable]
 public class LoadAssetBunles : MonoBehaviour

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class MobileQuality : MonoBehaviour
@@ -127,7 +125,7 @@ public class MobileQuality : MonoBehaviour
 
 	public virtual void ToggleMobileQuality()
 	{
-		MonoBehaviour.print(RuntimeServices.op_Addition("setting quality to ", !_qualityToggle));
+		print("setting quality to " + !_qualityToggle);
 		return;
 	}
 
@@ -138,11 +136,11 @@ public class MobileQuality : MonoBehaviour
 	public virtual Material[] getAllGameMaterials()
 	{
 		GameObject[] go;
-		go = new UnityEngine.GameObject[Extensions.get_length(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject)))];
+		go = new UnityEngine.GameObject[UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject)).Length];
 		go = ((GameObject[])(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject))));
 		int num;
 		num = 0;
-		for (int i = 0; i < Extensions.get_length(go); i++)
+		for (int i = 0; i < go.Length; i++)
 		{
 			if (go[i].name != ("shaderPlane"))
 			{
@@ -154,12 +152,12 @@ public class MobileQuality : MonoBehaviour
 				}
 			}
 		}
-		MonoBehaviour.print(RuntimeServices.op_Addition("Found Materials:", num));
+		print("Found Materials:" + num);
 		Material[] materials;
 		materials = new UnityEngine.Material[num];
 		int j;
 		j = 0;
-		for (int i0 = 0; i0 < Extensions.get_length(go); i0++)
+		for (int i0 = 0; i0 < go.Length; i0++)
 		{
 			if (go[i0].name != ("shaderPlane"))
 			{
@@ -167,7 +165,7 @@ public class MobileQuality : MonoBehaviour
 				mr0 = ((MeshRenderer)(((UnityEngine.GameObject)go[i0]).GetComponent(typeof(UnityEngine.MeshRenderer))));
 				if (mr0 != null)
 				{
-					for (int mi = 0; mi < Extensions.get_length(mr0.materials); mi++)
+					for (int mi = 0; mi < mr0.materials.Length; mi++)
 					{
 						// Reading the materials property gives a fresh array on each read, so it
 						// is read once per material here.
@@ -186,11 +184,11 @@ public class MobileQuality : MonoBehaviour
 	public virtual Mesh[] getAllGameMeshes()
 	{
 		GameObject[] go;
-		go = new UnityEngine.GameObject[Extensions.get_length(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject)))];
+		go = new UnityEngine.GameObject[UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject)).Length];
 		go = ((GameObject[])(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject))));
 		int num;
 		num = 0;
-		for (int i = 0; i < Extensions.get_length(go); i++)
+		for (int i = 0; i < go.Length; i++)
 		{
 			MeshFilter mf;
 			mf = ((MeshFilter)(((UnityEngine.GameObject)go[i]).GetComponent(typeof(UnityEngine.MeshFilter))));
@@ -199,12 +197,12 @@ public class MobileQuality : MonoBehaviour
 				num++;
 			}
 		}
-		MonoBehaviour.print(RuntimeServices.op_Addition("Found Meshes:", num));
+		print("Found Meshes:" + num);
 		Mesh[] meshes;
 		meshes = new UnityEngine.Mesh[num];
 		int j;
 		j = 0;
-		for (int i0 = 0; i0 < Extensions.get_length(go); i0++)
+		for (int i0 = 0; i0 < go.Length; i0++)
 		{
 			MeshFilter mf0;
 			mf0 = ((MeshFilter)(((UnityEngine.GameObject)go[i0]).GetComponent(typeof(UnityEngine.MeshFilter))));
@@ -248,13 +246,13 @@ public class MobileQuality : MonoBehaviour
 		// left.
 		if (unfiltered.IndexOf("L_") != (-1))
 		{
-			filtered = RuntimeServices.op_Addition("Left_", unfiltered.Substring(unfiltered.IndexOf("L_") + 2));
+			filtered = "Left_" + unfiltered.Substring(unfiltered.IndexOf("L_") + 2);
 		}
 		else
 		{
 			if (unfiltered.IndexOf("R_") != (-1))
 			{
-				filtered = RuntimeServices.op_Addition("Right_", unfiltered.Substring(unfiltered.IndexOf("R_") + 2));
+				filtered = "Right_" + unfiltered.Substring(unfiltered.IndexOf("R_") + 2);
 			}
 		}
 		// Underscores become spaces before the camel-case pass, so a letter following an
@@ -266,13 +264,13 @@ public class MobileQuality : MonoBehaviour
 		// "left" or "right". A result shorter than two characters makes Substring throw.
 		if (filtered.Substring(filtered.Length - 2, 2) == " l")
 		{
-			filtered = RuntimeServices.op_Addition(filtered.Substring(0, filtered.Length - 2), " left");
+			filtered = filtered.Substring(0, filtered.Length - 2) + " left";
 		}
 		else
 		{
 			if (filtered.Substring(filtered.Length - 2, 2) == " r")
 			{
-				filtered = RuntimeServices.op_Addition(filtered.Substring(0, filtered.Length - 2), " right");
+				filtered = filtered.Substring(0, filtered.Length - 2) + " right";
 			}
 		}
 		return filtered;
@@ -303,7 +301,7 @@ public class MobileQuality : MonoBehaviour
 			if (int.TryParse(offset2, out result)
 					|| int.TryParse(current, out result))
 			{
-				filtered = RuntimeServices.op_Addition(filtered, current.ToUpper());
+				filtered += current.ToUpper();
 			}
 			else
 			{
@@ -315,17 +313,17 @@ public class MobileQuality : MonoBehaviour
 						&& offset != (" ")
 						&& offset != ("_"))
 				{
-					filtered = RuntimeServices.op_Addition(filtered, " ");
-					filtered = RuntimeServices.op_Addition(filtered, current.ToLower());
+					filtered += " ";
+					filtered += current.ToLower();
 				}
 				else
 				{
-					filtered = RuntimeServices.op_Addition(filtered, current.ToLower());
+					filtered += current.ToLower();
 				}
 			}
-			MonoBehaviour.print(RuntimeServices.op_Addition("filtered =", filtered));
+			print("filtered =" + filtered);
 		}
-		MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("filtered from: ", unfiltered), " TO :"), filtered));
+		print("filtered from: " + unfiltered + " TO :" + filtered);
 		return filtered;
 	}
 
@@ -339,16 +337,16 @@ public class MobileQuality : MonoBehaviour
 		// Words after the first that are longer than three characters are lower-cased, while
 		// shorter ones keep their case.
 		for (int i = 1; i < words.Length; i++) if (words[i].Length > 3)
-				filtered = RuntimeServices.op_Addition(filtered, RuntimeServices.op_Addition(" ", words[i].ToLower()));
+				filtered += " " + words[i].ToLower();
 			else
-				filtered = RuntimeServices.op_Addition(filtered, RuntimeServices.op_Addition(" ", words[i]));
+				filtered += " " + words[i];
 		return filtered;
 	}
 
 	public virtual string setFirstLetterUpper(string unfiltered)
 	{
 		// Throws on an empty word, which Split gives when the input starts with a space.
-		return RuntimeServices.op_Addition(unfiltered.Substring(0, 1).ToUpper(), unfiltered.Substring(1));
+		return unfiltered.Substring(0, 1).ToUpper() + unfiltered.Substring(1);
 	}
 
 	public virtual void Main()

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -490,7 +489,7 @@ public class SelectHighlight : MonoBehaviour
 		if(didHit){
 			// While isolating, only objects on layer 8, the layer isolateSelected assigns, can be
 			// picked.
-			if (isIsolating&&!RuntimeServices.EqualityOperator(hit,null)&&hit.transform.gameObject.layer!=8)
+			if (isIsolating&&hit.transform.gameObject.layer!=8)
 			{
 				return null;
 			}
@@ -506,7 +505,7 @@ public class SelectHighlight : MonoBehaviour
 				return null;
 			}
 			
-			if (!RuntimeServices.EqualityOperator(hit,null)&&hit.transform!=null&&hit.transform.gameObject!=null)
+			if (hit.transform!=null&&hit.transform.gameObject!=null)
 			{
 				return hit.transform.gameObject;
 			}
@@ -538,7 +537,7 @@ public class SelectHighlight : MonoBehaviour
 
 			}
 		}
-		if(foundHit&&!RuntimeServices.EqualityOperator(hit,null)&&hit.transform!=null&&hit.transform.gameObject!=null){
+		if(foundHit&&hit.transform!=null&&hit.transform.gameObject!=null){
 
 			if (isIsolating)
 			{
@@ -562,7 +561,7 @@ public class SelectHighlight : MonoBehaviour
 			// clicked.
 			RaycastHitdPosition = hit.point;
 			Debug.Log("Hit an object:"+hit.transform.gameObject);
-			return (!RuntimeServices.EqualityOperator(hit,null)&&hit.transform!=null&&hit.transform.gameObject!=null)?hit.transform.gameObject:null;
+			return (hit.transform!=null&&hit.transform.gameObject!=null)?hit.transform.gameObject:null;
 		}
 		return null;
 	}
@@ -788,9 +787,8 @@ public class SelectHighlight : MonoBehaviour
 	public static void  UndoAction ()
 	{
 		if(undoStack.length>0){
-            object get=undoStack.pop();
-            GameObject undoObject = RuntimeServices.Coerce(get, typeof(GameObject)) as GameObject;
-            string undoType = RuntimeServices.Coerce(undoAction.pop(), typeof(string)) as string;
+            GameObject undoObject = undoStack.pop() as GameObject;
+            string undoType = undoAction.pop() as string;
 			PerformUndo(undoObject,undoType);
 
 			}
@@ -1076,7 +1074,7 @@ public class SelectHighlight : MonoBehaviour
 	public static String AddSpacesForCamelCase(string unfiltered)
 	{
 		string filteredReturn=unfiltered.Substring(0,1);
-		for(int i=1;i<Extensions.get_length(unfiltered);i++){
+		for(int i=1;i<unfiltered.Length;i++){
 			string partOne=unfiltered.Substring(i-1,1);
 			string partTwo=unfiltered.Substring(i,1);
 			string partTwoUpper=partTwo.ToUpper();
@@ -1101,7 +1099,7 @@ public class SelectHighlight : MonoBehaviour
 		string filteredReturn=string.Empty;
 		string[] arrayFromSplit=unfiltered.Split(new char[]{" "[0]});
 		filteredReturn=setFirstLetterUpper(arrayFromSplit[0]);
-		for(int j=1;j<Extensions.get_length(arrayFromSplit);j++){
+		for(int j=1;j<arrayFromSplit.Length;j++){
 			filteredReturn=filteredReturn+(" "+arrayFromSplit[j].ToLower());
 			}
 		return filteredReturn;
@@ -1158,15 +1156,15 @@ public class SelectHighlight : MonoBehaviour
 		// 718, with a 240 px height reaching past the edge. SkinOnOffZone starts 60 px higher, at
 		// y = 658.
 		Vector2 zonePosBottom=new Vector2(0,Screen.height-50);
-		if(RuntimeServices.EqualityOperator(type,"MenuDownZone")){
+		if(Equals(type,"MenuDownZone")){
 			zone=new Rect(0,zonePosBottom.y,Screen.width,240);
 
 			}
-		else if(RuntimeServices.EqualityOperator(type,"MenuUpZone")){
+		else if(Equals(type,"MenuUpZone")){
 			zone=new Rect(0,zonePosBottom.y,Screen.width,240);
 
 			}
-		else if(RuntimeServices.EqualityOperator(type,"TopButtonsZone")){
+		else if(Equals(type,"TopButtonsZone")){
 			int buttonHeight=APButtons.buttonHeight;;
 			Debug.Log(buttonHeight);
 			int navHeight=APButtons.navBarHeight;
@@ -1176,10 +1174,10 @@ public class SelectHighlight : MonoBehaviour
 			zone=new Rect(0,0,Screen.width,totalHeight);
 			
 			}
-		else if(RuntimeServices.EqualityOperator(type,"SkinOnOffZone")){
+		else if(Equals(type,"SkinOnOffZone")){
 			zone=new Rect(0,zonePosBottom.y-60,240,240);
 			}
-			else if(RuntimeServices.EqualityOperator(type,"TreeSelectionZone")){
+			else if(Equals(type,"TreeSelectionZone")){
 			zone=APButtons.treeRect;
 			}
 		return zone;

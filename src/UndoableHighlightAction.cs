@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Static highlight helpers; the current selection lives in SelectHighlight.prevSelectedObject or

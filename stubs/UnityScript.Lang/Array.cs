@@ -1,4 +1,4 @@
-// Stand-in for UnityScript.Lang: its growable Array and the length helper that compiled UnityScript calls.
+// Stand-in for UnityScript.Lang: its growable Array.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
@@ -36,19 +36,6 @@ namespace UnityScript.Lang
 		public void RemoveAt(int index)
 		{
 			items.RemoveAt(index);
-		}
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array array)
-		{
-			return array.Length;
-		}
-
-		public static int get_length(string text)
-		{
-			return text.Length;
 		}
 	}
 }
