@@ -37,23 +37,20 @@ public class BodyGameObjectFactory : MonoBehaviour{
 	//scoped gameobjects that I dont want to effect the inspector.
 	//also there is data stored in memory that cannot be serialized currently
 	public static void showBodyBySytem (string name){
-		string systemName = name;
-		if(systemName == "DigestiveScripts")
+		if(name == "DigestiveScripts")
 			DigestiveScripts.showAllGameObjects();
 	}
 	
 	//This function defines how the levels hide their objects
 	public static void hideBodyBySytem (string name){
-		string systemName = name;
-		if(systemName == "DigestiveScripts")
+		if(name == "DigestiveScripts")
 			DigestiveScripts.hideAllGameObjects();
 	}
 	
 	public static Component getScriptForSystem (string name){
 		
 		// Always returns the DigestiveScripts component on "Cube", whatever name is passed.
-		DigestiveScripts AOI = ((DigestiveScripts)GameObject.Find ("Cube").gameObject.GetComponent (typeof (DigestiveScripts)));
-		return AOI;
+		return GameObject.Find ("Cube").GetComponent (typeof (DigestiveScripts));
 		
 	}
 }

@@ -51,12 +51,12 @@ public class CHBottomLogicOnly : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool)GameObject.Find("ROOT_human"))
+		if (GameObject.Find("ROOT_human"))
 		{
 			MaleMesh = GameObject.Find("ROOT_human").gameObject;
 			isMale = true;
 		}
-		if ((bool)GameObject.Find("female_Body"))
+		if (GameObject.Find("female_Body"))
 		{
 			FemaleMesh = GameObject.Find("female_Body").gameObject;
 			// A female body in the scene marks it as female even when a male root was also found.
@@ -74,11 +74,11 @@ public class CHBottomLogicOnly : MonoBehaviour
 
 	public static void setSkinToISOLayer()
 	{
-		if ((bool)MaleMesh)
+		if (MaleMesh)
 		{
 			MaleMesh.layer = 8;
 		}
-		if ((bool)FemaleMesh)
+		if (FemaleMesh)
 		{
 			FemaleMesh.layer = 8;
 		}
@@ -86,11 +86,11 @@ public class CHBottomLogicOnly : MonoBehaviour
 
 	public static void setSkinToDefaultLayer()
 	{
-		if ((bool)MaleMesh)
+		if (MaleMesh)
 		{
 			MaleMesh.layer = 0;
 		}
-		if ((bool)FemaleMesh)
+		if (FemaleMesh)
 		{
 			FemaleMesh.layer = 0;
 		}
@@ -110,38 +110,38 @@ public class CHBottomLogicOnly : MonoBehaviour
 		isBodyNone = true;
 		isSkin = false;
 		isGlass = false;
-		if ((bool)MaleMesh)
+		if (MaleMesh)
 		{
 			skinMats = MaleMesh.renderer.materials;
-			Material[] xs = MaleMesh.renderer.materials;
+			Material[] oldMats = MaleMesh.renderer.materials;
 			// One outline slot per submesh keeps the material count equal to the original.
-			Material[] materials = new Material[xs.Length];
-			for (int i = 0; i < xs.Length; i++)
+			Material[] materials = new Material[oldMats.Length];
+			for (int i = 0; i < oldMats.Length; i++)
 			{
 				materials[i] = OutlineMaterial;
 			}
 			MaleMesh.renderer.materials = materials;
 			// Breathing plays on the topmost parent, not on the mesh itself.
-			GameObject gameObject = GetTopParent(MaleMesh);
-			if (gameObject.GetComponent(typeof(Animation)) != null)
+			GameObject topParent = GetTopParent(MaleMesh);
+			if (topParent.GetComponent(typeof(Animation)) != null)
 			{
-				gameObject.animation.Stop();
+				topParent.animation.Stop();
 			}
 		}
-		else if ((bool)FemaleMesh)
+		else if (FemaleMesh)
 		{
 			skinMats = FemaleMesh.renderer.materials;
-			Material[] xs2 = FemaleMesh.renderer.materials;
-			Material[] materials2 = new Material[xs2.Length];
-			for (int j = 0; j < xs2.Length; j++)
+			Material[] oldMats = FemaleMesh.renderer.materials;
+			Material[] materials = new Material[oldMats.Length];
+			for (int j = 0; j < oldMats.Length; j++)
 			{
-				materials2[j] = OutlineMaterial;
+				materials[j] = OutlineMaterial;
 			}
-			FemaleMesh.renderer.materials = materials2;
-			GameObject gameObject2 = GetTopParent(FemaleMesh);
-			if (gameObject2.GetComponent(typeof(Animation)) != null)
+			FemaleMesh.renderer.materials = materials;
+			GameObject topParent = GetTopParent(FemaleMesh);
+			if (topParent.GetComponent(typeof(Animation)) != null)
 			{
-				gameObject2.animation.Stop();
+				topParent.animation.Stop();
 			}
 		}
 	}
@@ -159,16 +159,16 @@ public class CHBottomLogicOnly : MonoBehaviour
 		isSkin = true;
 		isGlass = false;
 		isBodyNone = false;
-		if ((bool)MaleMesh)
+		if (MaleMesh)
 		{
 			MaleMesh.renderer.materials = skinMats;
 			int myTime = 0;
 			// The first other animation with a "breathing" or "Take 001" clip gives the time to
 			// resume from, so the body rejoins the rest of the scene's motion.
-			Animation[] array = (Animation[])UnityEngine.Object.FindObjectsOfType(typeof(Animation));
-			for (int i = 0; i < array.Length; i++)
+			Animation[] anims = (Animation[])FindObjectsOfType(typeof(Animation));
+			for (int i = 0; i < anims.Length; i++)
 			{
-				Animation animation = array[i];
+				Animation animation = anims[i];
 				if (animation.animation["breathing"] != null && animation != GetTopParent(MaleMesh).animation)
 				{
 					// The cast drops the fraction, so 3.8 seconds becomes 3 and the body resumes
@@ -182,16 +182,16 @@ public class CHBottomLogicOnly : MonoBehaviour
 					break;
 				}
 			}
-			GameObject gameObject = GetTopParent(MaleMesh);
-			if (gameObject.GetComponent(typeof(Animation)) != null)
+			GameObject topParent = GetTopParent(MaleMesh);
+			if (topParent.GetComponent(typeof(Animation)) != null)
 			{
-				gameObject.animation.Play();
+				topParent.animation.Play();
 				// This assumes the top parent has a "breathing" clip whenever it has an Animation.
-				gameObject.animation["breathing"].time = (float)myTime + 0.5f;
+				topParent.animation["breathing"].time = myTime + 0.5f;
 			}
 			Debug.Log("myTime" + myTime);
 		}
-		else if ((bool)FemaleMesh)
+		else if (FemaleMesh)
 		{
 			FemaleMesh.renderer.materials = skinMats;
 		}
@@ -282,21 +282,21 @@ public class CHBottomLogicOnly : MonoBehaviour
 	/// </summary>
 	public virtual GameObject GetTopParent(GameObject @object)
 	{
-		GameObject gameObject2 = @object;
-		Transform parent = gameObject2.transform.parent;
+		GameObject top = @object;
+		Transform parent = top.transform.parent;
 		while (true)
 		{
-			if ((bool)parent)
+			if (parent)
 			{
-				gameObject2 = gameObject2.transform.parent.gameObject;
-				parent = gameObject2.transform.parent;
+				top = top.transform.parent.gameObject;
+				parent = top.transform.parent;
 			}
-			if (!(bool)parent)
+			if (!parent)
 			{
 				break;
 			}
 		}
-		return gameObject2;
+		return top;
 	}
 
 	public virtual void Main()

@@ -37,7 +37,7 @@ public class LoadAssetBunles : MonoBehaviour
 				AssetBundleRequest request = GlobalVars.assetRequest;
 				AssetBundle cachedBundle = GlobalVars.cachedBundle;
 				string path = GlobalVars.cachedPath;
-				if (((path == assetPaths[i]) && ((request != null) && (cachedBundle != null))))
+				if (path == assetPaths[i] && request != null && cachedBundle != null)
 				{
 					print("FOund a cached package");
 					ExtractPackage(request, cachedBundle, assetNames[i], needCollisions[i], initialScales[i]);
@@ -87,7 +87,7 @@ public class LoadAssetBunles : MonoBehaviour
 	
 	public virtual IEnumerator DownloadAndCache(string myPath, string myName, byte needCollisions, Vector3 initialScale)
 	{
-		Debug.Log(("Attempting to load:" + myPath));
+		Debug.Log("Attempting to load:" + myPath);
 		WWW www = WWW.LoadFromCacheOrDownload(myPath, 0);
 		yield return www;
 		GameObject LoadingObject = null;
@@ -100,10 +100,10 @@ public class LoadAssetBunles : MonoBehaviour
 			LoadingObject = GetLoadingObject();
 			while (!www.isDone)
 			{
-				Debug.Log(((("dd: " + www.url) + " at : ") + www.progress));
+				Debug.Log("dd: " + www.url + " at : " + www.progress);
 				if (LoadingObject != null)
 				{
-					LoadingImageAnimated.LoadingText = ("Downloading " + www.progress) + "%";
+					LoadingImageAnimated.LoadingText = "Downloading " + www.progress + "%";
 				}
 				yield return new WaitForSeconds(0.1f);
 			}
@@ -116,7 +116,7 @@ public class LoadAssetBunles : MonoBehaviour
 				if (LoadingObject != null)
 				{
 					int pct = (int)(request.progress * 100);
-					LoadingImageAnimated.LoadingText = ("Loading " + pct) + "%";
+					LoadingImageAnimated.LoadingText = "Loading " + pct + "%";
 				}
 				else
 				{
@@ -136,7 +136,7 @@ public class LoadAssetBunles : MonoBehaviour
 			{
 				addCollisionMeshToAllMeshes();
 			}
-			Debug.Log(("Loaded the bundle asset no errors" + obj.name));
+			Debug.Log("Loaded the bundle asset no errors" + obj.name);
 		}
 	}
 	
@@ -149,13 +149,12 @@ public class LoadAssetBunles : MonoBehaviour
 		{
 			addCollisionMeshToAllMeshes();
 		}
-		Debug.Log(("Loaded the bundle asset no errors" + obj.name));
+		Debug.Log("Loaded the bundle asset no errors" + obj.name);
 	}
 	
 	public virtual void addCollisionMeshToAllMeshes()
 	{
-		GameObject[] objs = new GameObject[((GameObject[])(UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject)))).Length];
-		objs = (GameObject[])UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject));
+		GameObject[] objs = (GameObject[])FindSceneObjectsOfType(typeof(GameObject));
 		int count = 0;
 		for (int i = 0; i < objs.Length; i++)
 		{
@@ -165,11 +164,11 @@ public class LoadAssetBunles : MonoBehaviour
 				count++;
 			}
 		}
-		print(("Found Meshes:" + count));
+		print("Found Meshes:" + count);
 		for (int n = 0; n < objs.Length; n++)
 		{
 			MeshFilter mf = (MeshFilter)objs[n].GetComponent(typeof(MeshFilter));
-			if ((mf != null) && ((mf.mesh != null) && ((MeshCollider)objs[n].GetComponent(typeof(MeshCollider))) == null))
+			if (mf != null && mf.mesh != null && objs[n].GetComponent(typeof(MeshCollider)) == null)
 			{
 				MeshCollider coll = (MeshCollider)objs[n].AddComponent(typeof(MeshCollider));
 				coll.sharedMesh = mf.mesh;
@@ -179,8 +178,7 @@ public class LoadAssetBunles : MonoBehaviour
 	
 	public virtual Mesh[] getAllGameMeshes()
 	{
-		GameObject[] objs = new GameObject[((GameObject[])(UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject)))).Length];
-		objs = (GameObject[])UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject));
+		GameObject[] objs = (GameObject[])FindSceneObjectsOfType(typeof(GameObject));
 		int count = 0;
 		for (int i = 0; i < objs.Length; i++)
 		{
@@ -190,7 +188,7 @@ public class LoadAssetBunles : MonoBehaviour
 				count++;
 			}
 		}
-		print(("Found Meshes:" + count));
+		print("Found Meshes:" + count);
 		Mesh[] meshes = new Mesh[count];
 		int index = 0;
 		for (int n = 0; n < objs.Length; n++)
@@ -207,7 +205,7 @@ public class LoadAssetBunles : MonoBehaviour
 	public virtual void ShowLoading()
 	{
 		LoadingObject = GetLoadingObject();
-		print(("got loading object:" + LoadingObject));
+		print("got loading object:" + LoadingObject);
 		if (LoadingObject != null)
 		{
 			LoadingObject.guiTexture.enabled = true;

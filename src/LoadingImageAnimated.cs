@@ -43,13 +43,12 @@ public class LoadingImageAnimated : MonoBehaviour
 			LoadingObject = GameObject.Find("LoadingGUITexture(Clone)");
 		}
 		LoadingObject.guiTexture.texture = currentTexture;
-		GameObject LoadingPanel = LoadingObject;
 		GUIStyle style = LoadingStyle;
 		if (isIpadHD)
 		{
 			style = LoadingStyleHD;
 		}
-		GUI.Label(new Rect(0, (Screen.height / 2) + LoadingPanel.guiTexture.pixelInset.yMax + 5, Screen.width, 50), LoadingText, style);
+		GUI.Label(new Rect(0, (Screen.height / 2) + LoadingObject.guiTexture.pixelInset.yMax + 5, Screen.width, 50), LoadingText, style);
 	}
 	
 	public virtual bool getIsIpadHD()

@@ -10,7 +10,7 @@ public class LooadSceneAsynch : MonoBehaviour
 		string sceneName = GlobalVars.nextSceneToLoad;
 		if (sceneName.Length > 3)
 		{
-			AsyncOperation async = Application.LoadLevelAsync(sceneName);
+			Application.LoadLevelAsync(sceneName);
 		}
 	}
 	
@@ -20,7 +20,7 @@ public class LooadSceneAsynch : MonoBehaviour
 	
 	public virtual void LoadScene(string sceneName)
 	{
-		AsyncOperation async = Application.LoadLevelAsync(sceneName);
+		Application.LoadLevelAsync(sceneName);
 	}
 	
 	public virtual void Main()

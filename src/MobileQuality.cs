@@ -33,12 +33,10 @@ public class MobileQuality : MonoBehaviour
 	{
 		Resources.UnloadUnusedAssets();
 		SetQualityByDeviceType();
-		return;
 	}
 
 	public virtual void SetQualityByDeviceType()
 	{
-		return;
 	}
 
 	/// <summary>
@@ -49,84 +47,78 @@ public class MobileQuality : MonoBehaviour
 	public virtual void ExitUnity()
 	{
 		TurnOffTheLights();
-		if (!(((UnityEngine.Object)_TopCamera)))
+		if (!_TopCamera)
 		{
-			_TopCamera = ((Camera)(((UnityEngine.GameObject)UnityEngine.GameObject.Find("postEffectsCam")).gameObject.GetComponent(typeof(Camera))));
+			_TopCamera = (Camera)GameObject.Find("postEffectsCam").GetComponent(typeof(Camera));
 		}
 		_TopCamera.clearFlags = (CameraClearFlags.SolidColor);
-		((UnityEngine.GameObject)UnityEngine.GameObject.Find("MainCamera")).camera.enabled = false;
-		return;
+		GameObject.Find("MainCamera").camera.enabled = false;
 	}
 
 	public virtual void EnterUnity()
 	{
 		TurnOnTheLights();
-		if (!(((UnityEngine.Object)_TopCamera)))
+		if (!_TopCamera)
 		{
-			_TopCamera = ((Camera)(((UnityEngine.GameObject)UnityEngine.GameObject.Find("postEffectsCam")).gameObject.GetComponent(typeof(Camera))));
+			_TopCamera = (Camera)GameObject.Find("postEffectsCam").GetComponent(typeof(Camera));
 		}
 		// Depth-only clearing lets the main camera's image show through again. The main camera
 		// stays off while SelectHighlight is isolating.
 		_TopCamera.clearFlags = (CameraClearFlags.Depth);
 		if (!(SelectHighlight.isIsolating))
 		{
-			((UnityEngine.GameObject)UnityEngine.GameObject.Find("MainCamera")).camera.enabled = true;
+			GameObject.Find("MainCamera").camera.enabled = true;
 		}
-		return;
 	}
 
 	public virtual void ToggleLights()
 	{
-		if (!(((UnityEngine.Object)_light)))
+		if (!_light)
 		{
-			_light = ((Light)(((UnityEngine.GameObject)UnityEngine.GameObject.Find("DirectionalLight")).gameObject.GetComponent(typeof(Light))));
+			_light = (Light)GameObject.Find("DirectionalLight").GetComponent(typeof(Light));
 		}
-		if (((UnityEngine.Object)_light))
+		if (_light)
 		{
 			// _lightToggle holds the light's active state. TurnOff and TurnOn keep that pairing.
 			_light.gameObject.active = !_lightToggle;
 			_lightToggle = !_lightToggle;
 		}
-		return;
 	}
 
 	public virtual void TurnOffTheLights()
 	{
-		if (!(((UnityEngine.Object)_light)))
+		if (!_light)
 		{
-			_light = ((Light)(((UnityEngine.GameObject)UnityEngine.GameObject.Find("DirectionalLight")).gameObject.GetComponent(typeof(Light))));
+			_light = (Light)GameObject.Find("DirectionalLight").GetComponent(typeof(Light));
 		}
-		if (((UnityEngine.Object)_light))
+		if (_light)
 		{
 			_light.gameObject.active = false;
 			_lightToggle = false;
 		}
-		return;
 	}
 
 	public virtual void TurnOnTheLights()
 	{
-		if (!(((UnityEngine.Object)_light)))
+		if (!_light)
 		{
 			UnityEngine.GameObject o;
 			// Dereferencing Find's result comes before the null check, so a missing object fails
 			// there, not at the check.
-			o = ((UnityEngine.GameObject)UnityEngine.GameObject.Find("DirectionalLight")).gameObject;
-			if (((UnityEngine.Object)o))
-				_light = ((Light)o.GetComponent(typeof(Light)));
+			o = GameObject.Find("DirectionalLight").gameObject;
+			if (o)
+				_light = (Light)o.GetComponent(typeof(Light));
 		}
-		if (((UnityEngine.Object)_light))
+		if (_light)
 		{
 			_light.gameObject.active = true;
 			_lightToggle = true;
 		}
-		return;
 	}
 
 	public virtual void ToggleMobileQuality()
 	{
 		print("setting quality to " + !_qualityToggle);
-		return;
 	}
 
 	/// <summary>
@@ -136,8 +128,7 @@ public class MobileQuality : MonoBehaviour
 	public virtual Material[] getAllGameMaterials()
 	{
 		GameObject[] go;
-		go = new UnityEngine.GameObject[UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject)).Length];
-		go = ((GameObject[])(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject))));
+		go = (GameObject[])FindSceneObjectsOfType(typeof(GameObject));
 		int num;
 		num = 0;
 		for (int i = 0; i < go.Length; i++)
@@ -145,7 +136,7 @@ public class MobileQuality : MonoBehaviour
 			if (go[i].name != ("shaderPlane"))
 			{
 				MeshRenderer mr;
-				mr = ((MeshRenderer)(((UnityEngine.GameObject)go[i]).GetComponent(typeof(UnityEngine.MeshRenderer))));
+				mr = (MeshRenderer)go[i].GetComponent(typeof(MeshRenderer));
 				if (mr != null)
 				{
 					num += mr.materials.Length;
@@ -154,7 +145,7 @@ public class MobileQuality : MonoBehaviour
 		}
 		print("Found Materials:" + num);
 		Material[] materials;
-		materials = new UnityEngine.Material[num];
+		materials = new Material[num];
 		int j;
 		j = 0;
 		for (int i0 = 0; i0 < go.Length; i0++)
@@ -162,7 +153,7 @@ public class MobileQuality : MonoBehaviour
 			if (go[i0].name != ("shaderPlane"))
 			{
 				MeshRenderer mr0;
-				mr0 = ((MeshRenderer)(((UnityEngine.GameObject)go[i0]).GetComponent(typeof(UnityEngine.MeshRenderer))));
+				mr0 = (MeshRenderer)go[i0].GetComponent(typeof(MeshRenderer));
 				if (mr0 != null)
 				{
 					for (int mi = 0; mi < mr0.materials.Length; mi++)
@@ -184,14 +175,13 @@ public class MobileQuality : MonoBehaviour
 	public virtual Mesh[] getAllGameMeshes()
 	{
 		GameObject[] go;
-		go = new UnityEngine.GameObject[UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject)).Length];
-		go = ((GameObject[])(UnityEngine.Object.FindSceneObjectsOfType(typeof(UnityEngine.GameObject))));
+		go = (GameObject[])FindSceneObjectsOfType(typeof(GameObject));
 		int num;
 		num = 0;
 		for (int i = 0; i < go.Length; i++)
 		{
 			MeshFilter mf;
-			mf = ((MeshFilter)(((UnityEngine.GameObject)go[i]).GetComponent(typeof(UnityEngine.MeshFilter))));
+			mf = (MeshFilter)go[i].GetComponent(typeof(MeshFilter));
 			if (mf != null)
 			{
 				num++;
@@ -199,13 +189,13 @@ public class MobileQuality : MonoBehaviour
 		}
 		print("Found Meshes:" + num);
 		Mesh[] meshes;
-		meshes = new UnityEngine.Mesh[num];
+		meshes = new Mesh[num];
 		int j;
 		j = 0;
 		for (int i0 = 0; i0 < go.Length; i0++)
 		{
 			MeshFilter mf0;
-			mf0 = ((MeshFilter)(((UnityEngine.GameObject)go[i0]).GetComponent(typeof(UnityEngine.MeshFilter))));
+			mf0 = (MeshFilter)go[i0].GetComponent(typeof(MeshFilter));
 			if (mf0 != null)
 			{
 				// Reading mf0.mesh gives each object its own mesh instance, rather than the shared
@@ -219,7 +209,6 @@ public class MobileQuality : MonoBehaviour
 
 	public virtual void breadthFirstSearchForCustomGroup()
 	{
-		return;
 	}
 
 	public virtual bool isIOS()
@@ -283,12 +272,12 @@ public class MobileQuality : MonoBehaviour
 		filtered = unfiltered.Substring(0, 1);
 		for (int i = 1; i < unfiltered.Length; i++)
 		{
-			string offset;
-			offset = unfiltered.Substring(i - 1, 1);
-			string offset2;
-			offset2 = String.Empty;
+			string previous;
+			previous = unfiltered.Substring(i - 1, 1);
+			string next;
+			next = String.Empty;
 			if (i < unfiltered.Length - 1)
-				offset2 = unfiltered.Substring(i + 1, 1);
+				next = unfiltered.Substring(i + 1, 1);
 			string current;
 			current = unfiltered.Substring(i, 1);
 			string upperCurrent;
@@ -298,7 +287,7 @@ public class MobileQuality : MonoBehaviour
 			// If the current or next character is a digit, the current character is kept
 			// upper-case and no space goes in. For "Arm2", the "m" comes before "2" and stays "M",
 			// giving "ArM2".
-			if (int.TryParse(offset2, out result)
+			if (int.TryParse(next, out result)
 					|| int.TryParse(current, out result))
 			{
 				filtered += current.ToUpper();
@@ -310,8 +299,8 @@ public class MobileQuality : MonoBehaviour
 				// so punctuation also gets a space before it.
 				if ((current == upperCurrent)
 						&& current != (" ")
-						&& offset != (" ")
-						&& offset != ("_"))
+						&& previous != (" ")
+						&& previous != ("_"))
 				{
 					filtered += " ";
 					filtered += current.ToLower();
@@ -351,6 +340,5 @@ public class MobileQuality : MonoBehaviour
 
 	public virtual void Main()
 	{
-		return;
 	}
 }

@@ -99,9 +99,8 @@ public class SelectHighlight : MonoBehaviour
         // touchCount counts only touches that began earlier in this same loop. An Ended touch is
         // handled only when exactly one touch has already begun this frame.
         int touchCount = 0;
-        Touch[] touchArray = UnityEngine.Input.touches;
-        int touchArray2 = touchArray.Length;
-        for (int i = 0; i < touchArray2;i++)
+        Touch[] touchArray = Input.touches;
+        for (int i = 0; i < touchArray.Length;i++)
         {
             if (touchArray[i].phase == TouchPhase.Began)
             {
@@ -641,7 +640,6 @@ public class SelectHighlight : MonoBehaviour
 	
 		public static void  TestCameraSwitch (Transform transform)
 	{
-		string name=transform.name;
 		target=transform;
 		zoomingIn=true;
 	}
@@ -981,7 +979,6 @@ public class SelectHighlight : MonoBehaviour
 			Debug.Log("iso selectedOBJECTS(MULTI)");
 			isIsolating=true;
 			GameObject.Find("MainCamera").camera.enabled=false;
-			GameObject[] gArray=GetAllChildren(SelectedObjects[0]);
 			registerMultiUndo(SelectedObjects[0],"multiIso");
 			CHBottomLogicOnly.setSkinToISOLayer();
 
@@ -1096,9 +1093,8 @@ public class SelectHighlight : MonoBehaviour
 	/// </summary>
 	public static string fixCasing (string unfiltered)
 	{
-		string filteredReturn=string.Empty;
-		string[] arrayFromSplit=unfiltered.Split(new char[]{" "[0]});
-		filteredReturn=setFirstLetterUpper(arrayFromSplit[0]);
+		string[] arrayFromSplit=unfiltered.Split(' ');
+		string filteredReturn=setFirstLetterUpper(arrayFromSplit[0]);
 		for(int j=1;j<arrayFromSplit.Length;j++){
 			filteredReturn=filteredReturn+(" "+arrayFromSplit[j].ToLower());
 			}
@@ -1165,7 +1161,7 @@ public class SelectHighlight : MonoBehaviour
 
 			}
 		else if(Equals(type,"TopButtonsZone")){
-			int buttonHeight=APButtons.buttonHeight;;
+			int buttonHeight=APButtons.buttonHeight;
 			Debug.Log(buttonHeight);
 			int navHeight=APButtons.navBarHeight;
 			Debug.Log(navHeight);
