@@ -92,7 +92,7 @@ public class APButtons : MonoBehaviour
 		isTabletHD = getIsTabletHD();
 		// Hi-res is tied to the HD tablet check, so every non-HD device takes the halved back
 		// button size below.
-		isHiRes = (bool)isTabletHD;
+		isHiRes = isTabletHD;
 		// The phone check asks the Android activity, so it is made on Android only.
 		isPhone = isAndroid && getIsPhone();
 		
@@ -110,8 +110,8 @@ public class APButtons : MonoBehaviour
 	public virtual void  OnGUI ()
 	{
 
-		float buttonHeightHD = 622.8f;
-		float buttonWidthHD = 180.0f;
+		float backButtonWidthHD = 622.8f;
+		float backButtonHeightHD = 180.0f;
 		
 		GUI.Box(new Rect(0, navBarY, Screen.width, navBarHeight), "",TopBarStyle);
 
@@ -140,10 +140,9 @@ public class APButtons : MonoBehaviour
 		if(isTabletHD)
 		{
 			backStyle = BackButtonStyleHD;
-			// On HD tablets the HD height and width constants are swapped on purpose, giving a 622
-			// by 180 back button.
-			BackbuttonWidth = (int)buttonHeightHD;
-			BackbuttonHeight = (int)buttonWidthHD;
+			// On HD tablets the back button is 622 by 180.
+			BackbuttonWidth = (int)backButtonWidthHD;
+			BackbuttonHeight = (int)backButtonHeightHD;
 			backbuttonOffset = 70;
 		}
 		else
@@ -242,7 +241,7 @@ public class APButtons : MonoBehaviour
 		
 		// The breadcrumb row sits 5 pixels below the action buttons, so it moves whenever those
 		// buttons change size.
-		int helpButtonerDepth = CHTopButtonsYValue + buttonHeight + 5;
+		int helpButtonY = CHTopButtonsYValue + buttonHeight + 5;
 		int helpButtonSize = 60;
 		if(isTabletHD)
 			helpButtonSize = 120;
@@ -257,13 +256,13 @@ public class APButtons : MonoBehaviour
 		GUIStyle buttonStyle = treeButtonStyle;
 		GUIStyle labelStyle = selectedObjectStyle;
 		
-		treeRect = new Rect(0, helpButtonerDepth, Screen.width, 40);
+		treeRect = new Rect(0, helpButtonY, Screen.width, 40);
 		
 		if(isTabletHD)
 		{
 			buttonStyle = treeButtonStyleHD;
 			labelStyle = selectedObjectStyleHD;
-			treeRect = new Rect(0, helpButtonerDepth, Screen.width, 60);
+			treeRect = new Rect(0, helpButtonY, Screen.width, 60);
 		}
 		
 		
@@ -311,7 +310,7 @@ public class APButtons : MonoBehaviour
 		GUILayout.EndArea(); //selectedTree
 		
 		
-		if(GUI.Button(new Rect (Screen.width - helpButtonSize - 10, (helpButtonerDepth - 5), helpButtonSize, helpButtonSize),"", helpButtonStyle))
+		if(GUI.Button(new Rect (Screen.width - helpButtonSize - 10, (helpButtonY - 5), helpButtonSize, helpButtonSize),"", helpButtonStyle))
 		{
 			isShowingHelp = true;
 			ShowHelpGUI();
@@ -594,27 +593,27 @@ public class APButtons : MonoBehaviour
 		{
 			// This assumes SelectHighlight.SelectedObject is set whenever selectedObject is
 			// non-empty.
-			GameObject prnt = SelectHighlight.SelectedObject;
-			tree[0] = prnt.gameObject;
+			GameObject parent = SelectHighlight.SelectedObject;
+			tree[0] = parent;
 			Debug.Log("Tree[0]:" + tree[0].gameObject.name);
 			
-			while(prnt != null)
+			while(parent != null)
 			{
 				//check if Outer then store it
-				if(prnt.name.Contains("*"))
+				if(parent.name.Contains("*"))
 				{
-					tree[1] = prnt;
+					tree[1] = parent;
 					Debug.Log("Tree[1]:" + tree[1].gameObject.name);
 				}
 					
 				//check for null parent - implies the world scene since it's parent
-				if(prnt.gameObject.transform.parent != null)
-					prnt = prnt.gameObject.transform.parent.gameObject;
+				if(parent.transform.parent != null)
+					parent = parent.transform.parent.gameObject;
 				else
 				{
-					tree[2] = prnt;
+					tree[2] = parent;
 					Debug.Log("Tree[2]:" + tree[2].gameObject.name);
-					prnt = null;
+					parent = null;
 				}
 				
 			}
@@ -730,7 +729,7 @@ public class APButtons : MonoBehaviour
 		if(result)
 		{
 			// An HD tablet is a tablet whose longest side is over 1300 pixels.
-			result = (bool)(Mathf.Max (Screen.width, Screen.height) > 1300);
+			result = Mathf.Max (Screen.width, Screen.height) > 1300;
 		}
 		return result;
 	}

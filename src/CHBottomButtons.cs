@@ -98,7 +98,7 @@ public class CHBottomButtons : MonoBehaviour
 				MaleMesh = GameObject.Find ("ROOT_human").gameObject;
 		if (GameObject.Find ("female_Body")) 
 				FemaleMesh = GameObject.Find ("female_Body").gameObject;
-		Rect arrowDownBox = GetMenuDownRect ();
+		GetMenuDownRect ();
 		isIPADHD = getIsIpadHD ();
 		isPhoneOrPod = getIsPhoneOrPod ();
 	}
@@ -106,11 +106,8 @@ public class CHBottomButtons : MonoBehaviour
 	
 	public void OnGUI ()
 	{
-		int MENU_DOWN_Y_VALUE = 55;
-		int BORDER = 20;
 		isIPADHD = getIsIpadHD ();
 		if (isMenuUp == false) {
-			Rect menuUpBox;
 			Rect menuDownBox;
 			if (isSceneChooserScrollingUp == false && isSceneChooserScrollingDown == false)
 		    {
@@ -124,8 +121,8 @@ public class CHBottomButtons : MonoBehaviour
 				}
 				
 			} else {
-				Rect send = GetScrollingMenuRect ();
-				GUI.Box (send, "", MenuBGStyle);
+				Rect scrollingBox = GetScrollingMenuRect ();
+				GUI.Box (scrollingBox, "", MenuBGStyle);
 			}
 		}
 		else {
@@ -133,8 +130,8 @@ public class CHBottomButtons : MonoBehaviour
 				Rect arrowUpBox = GetMenuUpRect ();
 				GUI.Box (arrowUpBox, "", MenuBGStyle);	
 			} else {
-				Rect send1 = GetScrollingMenuRect ();
-				GUI.Box (send1, "", MenuBGStyle);
+				Rect scrollingBox = GetScrollingMenuRect ();
+				GUI.Box (scrollingBox, "", MenuBGStyle);
 			}
 		}
 		
@@ -182,7 +179,6 @@ public class CHBottomButtons : MonoBehaviour
 	public Rect GetMenuDownRect()
 	{
 		int MENU_DOWN_Y_VALUE = 55;
-		int BORDER = 20;
 		//iPad mini is 1024x768
 		menuPos = new Vector2 (-1 * (1024 - Screen.width) / 2, (Screen.height - MENU_DOWN_Y_VALUE)); 
 		int height = 240;
@@ -206,8 +202,6 @@ public class CHBottomButtons : MonoBehaviour
 	/// </summary>
 	public Rect GetMenuUpRect()
 	{
-		int MENU_DOWN_Y_VALUE = 55;
-		int BORDER = 20;
 		//iPad mini is 1024x768
 		MENU_UP_Y_VALUE = 240;
 	
@@ -224,8 +218,7 @@ public class CHBottomButtons : MonoBehaviour
 			GUI.Box(new Rect(menuPos.x,menuPos.y,1024,240),"",MenuBGStyle);
 			Debug.Log ("getting standard menu up 240");
 		}
-		var temp = new Rect(0,0,0,0);
-		return temp;
+		return new Rect(0,0,0,0);
 	}
 	
 	/// <summary>
@@ -304,7 +297,6 @@ public class CHBottomButtons : MonoBehaviour
 	public Rect GetStaticSendArrowUpZone()
 	{
 		int MENU_DOWN_Y_VALUE = 55;
-		int BORDER = 20;
 		//iPad mini is 1024x768
 		var arrowUpBox = new Rect (Screen.width / 2 - 170, Screen.height - MENU_DOWN_Y_VALUE + 10, 340, 55);
 		if (isIPADHD)
@@ -337,10 +329,8 @@ public class CHBottomButtons : MonoBehaviour
 			width = Screen.width/4;
 			spacer = 0;
 		}
-		float BottomButtonsY = menuPos.y - 30;
-		// This assignment overrides the one above, so the buttons always sit 70 pixels above the
-		// top of the bar.
-		BottomButtonsY = menuPos.y-55-15;
+		// The buttons sit 70 pixels above the top of the bar.
+		float BottomButtonsY = menuPos.y-55-15;
 		
 		float RefreshButtonY = BottomButtonsY;
 		if(isIPADHD)
@@ -464,7 +454,7 @@ public class CHBottomButtons : MonoBehaviour
 				// Looks for another animation that is playing "breathing" or "Take 001" and reads
 				// its time, so the restarted body breathes in step with it. The time is truncated
 				// to whole seconds and offset by 0.5.
-				Animation[] anims = (UnityEngine.Animation[]) FindObjectsOfType(typeof(UnityEngine.Animation));
+				Animation[] anims = (Animation[]) FindObjectsOfType(typeof(Animation));
 				for(int i = 0; i < anims.Length; i++)
 					{
 					Animation anim = anims[i];
@@ -501,19 +491,19 @@ public class CHBottomButtons : MonoBehaviour
 			HEIGHT = HEIGHT*2;
 		}
 		GUI.skin.horizontalScrollbarThumb =  GUIStyle.none; 
-		int myWidth = 150;
-		int myHeight = 100;
+		int viewHeight = 150;
+		int contentHeight = 100;
 		int startY = 85;
 		int widthOffset = 60;
 		
 		if(isIPADHD)
 		{
-			myWidth = 300;
-			myHeight = 250;
+			viewHeight = 300;
+			contentHeight = 250;
 			startY = 170;
 			widthOffset = 120;
 		}
-		scrollPosition = GUI.BeginScrollView (new Rect (0, menuPos.y+startY, Screen.width-widthOffset, myWidth), scrollPosition, new Rect (0, 0, 2100*WIDTH/160,myHeight));
+		scrollPosition = GUI.BeginScrollView (new Rect (0, menuPos.y+startY, Screen.width-widthOffset, viewHeight), scrollPosition, new Rect (0, 0, 2100*WIDTH/160,contentHeight));
 		
 		// The activity handle is created again on every OnGUI pass while the chooser is shown.
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -543,8 +533,8 @@ public class CHBottomButtons : MonoBehaviour
 			if(isScrollingSceneChooser==false)
 			{
 				GameObject LoadObject = GameObject.Find("LoadObjectAssetLoader").gameObject;
-				initialBundleSceneLoad yy = (initialBundleSceneLoad) LoadObject.GetComponent(typeof(initialBundleSceneLoad));
-				yy.LoadSceneFromAndroid("MusculoskeletalSystem");
+				initialBundleSceneLoad bundleLoader = (initialBundleSceneLoad) LoadObject.GetComponent(typeof(initialBundleSceneLoad));
+				bundleLoader.LoadSceneFromAndroid("MusculoskeletalSystem");
 				currentActivity.Call("LoadScene","MusculoskeletalSystem");
 			}
 		
@@ -593,7 +583,6 @@ public class CHBottomButtons : MonoBehaviour
 	public void MouseButtonUpMenuTests ()
 	{
 		print("MouseUP!");
-		var MENU_DOWNY = MENU_UP_Y_VALUE+10;
 		
 		var pos = Input.mousePosition;
 			// Input.mousePosition has its origin at the bottom of the screen and GUI rects at the
@@ -732,7 +721,6 @@ public class CHBottomButtons : MonoBehaviour
 	
 	public void MenuDownInputUpTests(Vector2 pos)
 	{
-		var MENU_DOWNY = MENU_UP_Y_VALUE+10;
 		var arrowRect = GetArrowUpBoxRect();
 		if(isMenuPulling == true)
 		{
@@ -887,7 +875,6 @@ public class CHBottomButtons : MonoBehaviour
 	/// </summary>
 	public void ScrollSceneChooserUp() //Lerps the Bottom Menu up -- not the scene chooser items
 	{
-		var BORDER = 20;
 		MENU_UP_Y_VALUE = 240;
 			if (isIPADHD) //iPad
 			{
@@ -895,14 +882,14 @@ public class CHBottomButtons : MonoBehaviour
 			}
 
 		var UpY = (Screen.height-MENU_UP_Y_VALUE);
-		var upMenuY = new Vector2 (-1 * (1024 - Screen.width) / 2, UpY); 
+		var upMenuPos = new Vector2 (-1 * (1024 - Screen.width) / 2, UpY); 
 		if (isIPADHD)
 		{
-			upMenuY = new Vector2 (-1 * (2048 - Screen.width) / 2, UpY); 
+			upMenuPos = new Vector2 (-1 * (2048 - Screen.width) / 2, UpY); 
 		}
-		LerpMenuForTime (menuPos, upMenuY, 2f);
+		LerpMenuForTime (menuPos, upMenuPos, 2f);
 
-		if (Vector2.Distance (menuPos, upMenuY) <= 2) {
+		if (Vector2.Distance (menuPos, upMenuPos) <= 2) {
 			isSceneChooserScrollingUp = false;
 			animI = 0;
 			rate = 0;
@@ -914,19 +901,18 @@ public class CHBottomButtons : MonoBehaviour
 		
 	
 		var DOWN_MENUY = 55;
-		var BORDER = 20;
 		var DownY = Screen.height - DOWN_MENUY;
 		if (isIPADHD) //iPad
 		{
 			DownY = Screen.height - 55*2; 
 		}
-		var downMenuY = new Vector2 (-1 * (1024 - Screen.width) / 2, DownY); 
+		var downMenuPos = new Vector2 (-1 * (1024 - Screen.width) / 2, DownY); 
 		if (isIPADHD)
 		{
-			downMenuY = new Vector2 (-1 * (2048 - Screen.width) / 2, DownY); 
+			downMenuPos = new Vector2 (-1 * (2048 - Screen.width) / 2, DownY); 
 		}
-		LerpMenuForTime (menuPos, downMenuY, 2f);
-		if (Vector2.Distance (menuPos, downMenuY) <= 2) {
+		LerpMenuForTime (menuPos, downMenuPos, 2f);
+		if (Vector2.Distance (menuPos, downMenuPos) <= 2) {
 			isSceneChooserScrollingDown = false;
 			animI = 0;
 			rate = 0;

@@ -42,48 +42,48 @@ public class LevelSelector : MonoBehaviour
 	{
 		// Each button is 160 by 120 and starts 170 pixels after the previous one, so the tenth
 		// ends at 1690, inside the 1700-wide scroll content.
-		int num = 160;
-		int num2 = 120;
+		int buttonWidth = 160;
+		int buttonHeight = 120;
 		// The bar fills the bottom 150 pixels of the screen and scrolls sideways when the screen
 		// is narrower than 1700.
 		scrollPosition = GUI.BeginScrollView(new Rect(0f, Screen.height - 150, Screen.width, 150f), scrollPosition, new Rect(0f, 0f, 1700f, 100f));
-		if (GUI.Button(new Rect(0f, 0f, num, num2), string.Empty, CirculatoryButton))
+		if (GUI.Button(new Rect(0f, 0f, buttonWidth, buttonHeight), string.Empty, CirculatoryButton))
 		{
 			Application.LoadLevel("CirculatorySystem");
 		}
-		if (GUI.Button(new Rect(num + 10, 0f, num, num2), string.Empty, DigestiveButton))
+		if (GUI.Button(new Rect(buttonWidth + 10, 0f, buttonWidth, buttonHeight), string.Empty, DigestiveButton))
 		{
 			Application.LoadLevel("DigestiveSystem");
 		}
-		if (GUI.Button(new Rect((num + 10) * 2, 0f, num, num2), string.Empty, EndocrineButton))
+		if (GUI.Button(new Rect((buttonWidth + 10) * 2, 0f, buttonWidth, buttonHeight), string.Empty, EndocrineButton))
 		{
 			Application.LoadLevel("EndocrineSystem");
 		}
-		if (GUI.Button(new Rect((num + 10) * 3, 0f, num, num2), string.Empty, MuscularButton))
+		if (GUI.Button(new Rect((buttonWidth + 10) * 3, 0f, buttonWidth, buttonHeight), string.Empty, MuscularButton))
 		{
 			Application.LoadLevel("MuscularSystem");
 		}
-		if (GUI.Button(new Rect((num + 10) * 4, 0f, num, num2), string.Empty, NervousButton))
+		if (GUI.Button(new Rect((buttonWidth + 10) * 4, 0f, buttonWidth, buttonHeight), string.Empty, NervousButton))
 		{
 			Application.LoadLevel("NervousSystem");
 		}
-		if (GUI.Button(new Rect((num + 10) * 5, 0f, num, num2), string.Empty, RenalButton))
+		if (GUI.Button(new Rect((buttonWidth + 10) * 5, 0f, buttonWidth, buttonHeight), string.Empty, RenalButton))
 		{
 			Application.LoadLevel("RenalSystem");
 		}
-		if (GUI.Button(new Rect((num + 10) * 6, 0f, num, num2), string.Empty, ReproductiveMaleButton))
+		if (GUI.Button(new Rect((buttonWidth + 10) * 6, 0f, buttonWidth, buttonHeight), string.Empty, ReproductiveMaleButton))
 		{
 			Application.LoadLevel("ReproductiveSystemMale");
 		}
-		if (GUI.Button(new Rect((num + 10) * 7, 0f, num, num2), string.Empty, ReproductiveFemaleButton))
+		if (GUI.Button(new Rect((buttonWidth + 10) * 7, 0f, buttonWidth, buttonHeight), string.Empty, ReproductiveFemaleButton))
 		{
 			Application.LoadLevel("ReproductiveSystemFemale");
 		}
-		if (GUI.Button(new Rect((num + 10) * 8, 0f, num, num2), string.Empty, RespiratoryButton))
+		if (GUI.Button(new Rect((buttonWidth + 10) * 8, 0f, buttonWidth, buttonHeight), string.Empty, RespiratoryButton))
 		{
 			Application.LoadLevel("RespiratorySystem");
 		}
-		if (GUI.Button(new Rect((num + 10) * 9, 0f, num, num2), string.Empty, SkeletalButton))
+		if (GUI.Button(new Rect((buttonWidth + 10) * 9, 0f, buttonWidth, buttonHeight), string.Empty, SkeletalButton))
 		{
 			Application.LoadLevel("SkeletalSystem");
 		}

@@ -146,12 +146,12 @@ public class UndoableHighlightAction : MonoBehaviour {
 	        	if (meshRendParent != null || smeshParent != null ){
 	       			parentObject.layer = 8;
 	       		}else if( @object.name == "diaphragm" ){//if we clicked on the left or right diapgragm
-					GameObject leftDia = GameObject.Find("Root_diaphragm");
-					if( leftDia )
+					GameObject rootDiaphragm = GameObject.Find("Root_diaphragm");
+					if( rootDiaphragm )
 	        			ApplyPostEffect (GameObject.Find("Root_diaphragm"));
 	       		}else if( @object.name == "bronchi" ){ //if we clicked o the left or right bronchial tree
-					GameObject bs = GameObject.Find("bronchioles");
-					if( bs )
+					GameObject bronchioles = GameObject.Find("bronchioles");
+					if( bronchioles )
 	        			ApplyPostEffect (GameObject.Find("bronchioles"));
 	       		}
 	        }
@@ -200,12 +200,12 @@ public class UndoableHighlightAction : MonoBehaviour {
 	        	if (meshRendParent != null || smeshParent != null ){
 	       			parentObject.layer = 0;
 	       		}else if( @object.name == "diaphragm" ){//if we clicked on the left or right diapgragm
-					GameObject leftDia = GameObject.Find("Root_diaphragm");
-					if( leftDia )
+					GameObject rootDiaphragm = GameObject.Find("Root_diaphragm");
+					if( rootDiaphragm )
 	        			removePostEffect (GameObject.Find("Root_diaphragm"));
 	       		}else if( @object.name == "bronchi" ){ //if we clicked o the left or right bronchial tree
-					GameObject bs = GameObject.Find("bronchioles");
-					if( bs )
+					GameObject bronchioles = GameObject.Find("bronchioles");
+					if( bronchioles )
 	        			removePostEffect (GameObject.Find("bronchioles"));
 	       		}
 	        }
