@@ -47,20 +47,13 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
         int nbTouches = 0;
-        UnityEngine.Camera cam1 = UnityEngine.Camera.main;
         // elevationRate is overwritten every frame, so the constructor value only lasts until the
         // first Update. At 60 fps it is about 0.33, and a 30 px touch drag then moves 30 * 0.33 /
         // 20 = 0.5 units.
         this.elevationRate = UnityEngine.Time.deltaTime * 20;
-        if (UnityEngine.Camera.main)
-        {
-            int distance = 15;
-            float height = (2.0F * UnityEngine.Mathf.Tan(((cam1.fieldOfView * 0.0174532924F) * 0.5F)) * distance);
-            float width = height * cam1.aspect;
-        }
         UnityEngine.Touch[] touches = UnityEngine.Input.touches;
         for (
-        int i = 0; (i < ((System.Array)(touches)).Length); i++
+        int i = 0; i < touches.Length; i++
         )
         {
             if (touches[i].phase != UnityEngine.TouchPhase.Ended && touches[i].phase != UnityEngine.TouchPhase.Canceled)
@@ -74,11 +67,10 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
         {
             UnityEngine.Touch touch0 = UnityEngine.Input.GetTouch(0);
             UnityEngine.Touch touch1 = UnityEngine.Input.GetTouch(1);
-            // touchesPrevPos holds the current finger separation and touchesCurPos the previous
-            // one, so touchesPrevPosDiff is positive when the fingers spread apart.
-            UnityEngine.Vector2 touchesPrevPos = (touch0.position - touch1.position);
-            UnityEngine.Vector2 touchesCurPos = (touch0.position - touch0.deltaPosition - (touch1.position - touch1.deltaPosition));
-            float touchesPrevPosDiff = (touchesPrevPos.magnitude - touchesCurPos.magnitude);
+            // touchesPosDiff is positive when the fingers spread apart.
+            UnityEngine.Vector2 touchesCurPos = (touch0.position - touch1.position);
+            UnityEngine.Vector2 touchesPrevPos = (touch0.position - touch0.deltaPosition - (touch1.position - touch1.deltaPosition));
+            float touchesPosDiff = (touchesCurPos.magnitude - touchesPrevPos.magnitude);
             int magY = 0;
             int magX = 0;
             UnityEngine.Vector3 newPosition = this.transform.position;
@@ -89,8 +81,8 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
             else magX = ((int)(touch0.deltaPosition.x));
             // A frame counts as a pan when either finger's larger move on an axis exceeds the
             // change in separation; otherwise it is treated as a pinch.
-            if (((UnityEngine.Mathf.Abs(magY) > UnityEngine.Mathf.Abs(touchesPrevPosDiff)) 
-                        || (UnityEngine.Mathf.Abs(magX) > UnityEngine.Mathf.Abs(touchesPrevPosDiff))))
+            if (((UnityEngine.Mathf.Abs(magY) > UnityEngine.Mathf.Abs(touchesPosDiff)) 
+                        || (UnityEngine.Mathf.Abs(magX) > UnityEngine.Mathf.Abs(touchesPosDiff))))
             {
                 if ((UnityEngine.Mathf.Abs(magY) > UnityEngine.Mathf.Abs(magX)))
                 {
@@ -101,9 +93,7 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
                     if ((newYPos <= this.maxVerticalPanUp) && (newYPos >= this.minVerticalPanDown))
                     {
                         SelectHighlight.target = null;
-                        float _0 = (newYPos < this.maxVerticalPanUp) ? newYPos : this.maxVerticalPanUp;
-                        _0 = (newYPos > this.minVerticalPanDown) ? newYPos : this.minVerticalPanDown;
-                        newPosition.y = _0;
+                        newPosition.y = (newYPos > this.minVerticalPanDown) ? newYPos : this.minVerticalPanDown;
                         this.transform.position = newPosition;
                     }
                 }
@@ -131,7 +121,7 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
                 float curScale = this.transform.localScale.x;
                 // Spreading the fingers gives a negative scaleMod and so a smaller scale. A 10 px
                 // spread at rate 0.33 gives -0.1 * 10 * 20 * 0.33 = -6.6.
-                float scaleMod = ((-0.1F * touchesPrevPosDiff) * 20 * this.elevationRate);
+                float scaleMod = ((-0.1F * touchesPosDiff) * 20 * this.elevationRate);
                 float newScale = (curScale + scaleMod);
                 // Only X and Z scale, and Y stays at 5. The bounds are exclusive, so maxZoom must
                 // be set above minZoom or no zoom applies.
@@ -185,9 +175,7 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
                             (newPosition.y > this.minVerticalPanDown)))
                 {
                     UnityEngine.MonoBehaviour.print(("panning to y:" + newPosition.y));
-                    float _0 = (newPosition.y < this.maxVerticalPanUp) ? newPosition.y : this.maxVerticalPanUp;
-                    _0 = (newPosition.y > this.minVerticalPanDown) ? newPosition.y : this.minVerticalPanDown;
-                    newPosition.y = _0;
+                    newPosition.y = (newPosition.y > this.minVerticalPanDown) ? newPosition.y : this.minVerticalPanDown;
                     this.transform.position = newPosition;
                 }
             }
