@@ -131,8 +131,8 @@ public class APButtons : MonoBehaviour
 			BackbuttonHeight = 100;
 		}
 		if(!isHiRes){
-			BackbuttonWidth = 346/2;
-			BackbuttonHeight = 100/2;
+			BackbuttonWidth = BackbuttonWidth/2;
+			BackbuttonHeight = BackbuttonHeight/2;
 		}
 		
 		int backbuttonOffset = 20;

@@ -187,10 +187,10 @@ public class CHBottomButtons : MonoBehaviour
 		// pixels showing.
 		if (isIPADHD)
 		{
-			MENU_DOWN_Y_VALUE = 55*2;
+			MENU_DOWN_Y_VALUE = MENU_DOWN_Y_VALUE*2;
 			menuPos = new Vector2 (-1 * (2048 - Screen.width) / 2, (Screen.height - MENU_DOWN_Y_VALUE)); 
 			width = 2048;
-			height = 240*2;
+			height = height*2;
 		}
 		var menuDownBox = new Rect (menuPos.x, menuPos.y,width,height);
 		return menuDownBox;
@@ -209,7 +209,7 @@ public class CHBottomButtons : MonoBehaviour
 		menuPos = new Vector2 (-1 * (1024 - Screen.width) / 2, (Screen.height - MENU_UP_Y_VALUE)); 
 		if (isIPADHD)
 		{
-			MENU_UP_Y_VALUE = 240*2;
+			MENU_UP_Y_VALUE = MENU_UP_Y_VALUE*2;
 			menuPos = new Vector2 (-1 * (2048 - Screen.width) / 2, (Screen.height - MENU_UP_Y_VALUE)); 
 			GUI.Box(new Rect(menuPos.x,menuPos.y,2048,240*2),"",MenuBGStyle);
 		}
@@ -315,8 +315,8 @@ public class CHBottomButtons : MonoBehaviour
 		int height = 92;
 		if (isIPADHD)
 		{
-			width = 205*2;
-			height = 92*2;
+			width = width*2;
+			height = height*2;
 		}
 
 
@@ -878,7 +878,7 @@ public class CHBottomButtons : MonoBehaviour
 		MENU_UP_Y_VALUE = 240;
 			if (isIPADHD) //iPad
 			{
-				MENU_UP_Y_VALUE = 240*2; //iPAD
+				MENU_UP_Y_VALUE = MENU_UP_Y_VALUE*2; //iPAD
 			}
 
 		var UpY = (Screen.height-MENU_UP_Y_VALUE);
@@ -904,7 +904,7 @@ public class CHBottomButtons : MonoBehaviour
 		var DownY = Screen.height - DOWN_MENUY;
 		if (isIPADHD) //iPad
 		{
-			DownY = Screen.height - 55*2; 
+			DownY = Screen.height - DOWN_MENUY*2; 
 		}
 		var downMenuPos = new Vector2 (-1 * (1024 - Screen.width) / 2, DownY); 
 		if (isIPADHD)
