@@ -170,13 +170,7 @@ namespace UnityEngine
 		public float fieldOfView = 60;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
-
-		/// <summary>The first enabled camera tagged MainCamera.</summary>
-		public static Camera main
-		{
-			get { return (Camera)FindObjectsOfType(typeof(Camera)).FirstOrDefault(c => ((Camera)c).enabled && ((Camera)c).gameObject.tag == "MainCamera"); }
-		}
+		float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		float halfHeight { get { return Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
 
