@@ -1,5 +1,7 @@
+using UnityEngine;
+
 [System.Serializable]
-public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
+public class pinchZoomCubeCam : MonoBehaviour
 {
     public float minZoom;
 
@@ -50,41 +52,39 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
         // elevationRate is overwritten every frame, so the constructor value only lasts until the
         // first Update. At 60 fps it is about 0.33, and a 30 px touch drag then moves 30 * 0.33 /
         // 20 = 0.5 units.
-        this.elevationRate = UnityEngine.Time.deltaTime * 20;
-        UnityEngine.Touch[] touches = UnityEngine.Input.touches;
-        for (
-        int i = 0; i < touches.Length; i++
-        )
+        this.elevationRate = Time.deltaTime * 20;
+        Touch[] touches = Input.touches;
+        for (int i = 0; i < touches.Length; i++)
         {
-            if (touches[i].phase != UnityEngine.TouchPhase.Ended && touches[i].phase != UnityEngine.TouchPhase.Canceled)
+            if (touches[i].phase != TouchPhase.Ended && touches[i].phase != TouchPhase.Canceled)
             {
                 nbTouches++;
                 continue;
             }
-            if (touches[i].phase == UnityEngine.TouchPhase.Ended && this.isHorizontalPanning) this.postPanReorientCamera();
+            if (touches[i].phase == TouchPhase.Ended && this.isHorizontalPanning) this.postPanReorientCamera();
         }
-        if ((nbTouches > 1))
+        if (nbTouches > 1)
         {
-            UnityEngine.Touch touch0 = UnityEngine.Input.GetTouch(0);
-            UnityEngine.Touch touch1 = UnityEngine.Input.GetTouch(1);
+            Touch touch0 = Input.GetTouch(0);
+            Touch touch1 = Input.GetTouch(1);
             // touchesPosDiff is positive when the fingers spread apart.
-            UnityEngine.Vector2 touchesCurPos = (touch0.position - touch1.position);
-            UnityEngine.Vector2 touchesPrevPos = (touch0.position - touch0.deltaPosition - (touch1.position - touch1.deltaPosition));
+            Vector2 touchesCurPos = (touch0.position - touch1.position);
+            Vector2 touchesPrevPos = (touch0.position - touch0.deltaPosition - (touch1.position - touch1.deltaPosition));
             float touchesPosDiff = (touchesCurPos.magnitude - touchesPrevPos.magnitude);
             int magY = 0;
             int magX = 0;
-            UnityEngine.Vector3 newPosition = this.transform.position;
+            Vector3 newPosition = this.transform.position;
             // The cast to int truncates, so sub-pixel moves count as zero.
-            if ((UnityEngine.Mathf.Abs(touch1.deltaPosition.y) > UnityEngine.Mathf.Abs(touch0.deltaPosition.y))) magY = ((int)(touch1.deltaPosition.y));
-            else magY = ((int)(touch0.deltaPosition.y));
-            if ((UnityEngine.Mathf.Abs(touch1.deltaPosition.x) > UnityEngine.Mathf.Abs(touch0.deltaPosition.x))) magX = ((int)(touch1.deltaPosition.x));
-            else magX = ((int)(touch0.deltaPosition.x));
+            if (Mathf.Abs(touch1.deltaPosition.y) > Mathf.Abs(touch0.deltaPosition.y)) magY = (int)touch1.deltaPosition.y;
+            else magY = (int)touch0.deltaPosition.y;
+            if (Mathf.Abs(touch1.deltaPosition.x) > Mathf.Abs(touch0.deltaPosition.x)) magX = (int)touch1.deltaPosition.x;
+            else magX = (int)touch0.deltaPosition.x;
             // A frame counts as a pan when either finger's larger move on an axis exceeds the
             // change in separation; otherwise it is treated as a pinch.
-            if (((UnityEngine.Mathf.Abs(magY) > UnityEngine.Mathf.Abs(touchesPosDiff)) 
-                        || (UnityEngine.Mathf.Abs(magX) > UnityEngine.Mathf.Abs(touchesPosDiff))))
+            if ((Mathf.Abs(magY) > Mathf.Abs(touchesPosDiff)) 
+                        || (Mathf.Abs(magX) > Mathf.Abs(touchesPosDiff)))
             {
-                if ((UnityEngine.Mathf.Abs(magY) > UnityEngine.Mathf.Abs(magX)))
+                if (Mathf.Abs(magY) > Mathf.Abs(magX))
                 {
                     float newYPos = this.transform.position.y - ((magY * this.elevationRate) / 20);
                     // A step that would leave the range from minVerticalPanDown to
@@ -97,22 +97,22 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
                         this.transform.position = newPosition;
                     }
                 }
-                if ((UnityEngine.Mathf.Abs(magX) > UnityEngine.Mathf.Abs(magY)))
+                if (Mathf.Abs(magX) > Mathf.Abs(magY))
                 {
                     // The signs of forward.z and forward.x map a screen-right move onto local X
                     // and Z. This predicted position is only used for the bounds check, while the
                     // real move is the Translate along the camera's own right axis.
-                    int forwardZ = ((int)(UnityEngine.Mathf.Sign(this.transform.forward.z)));
-                    int forwardX = ((int)(-1 * UnityEngine.Mathf.Sign(this.transform.forward.x)));
+                    int forwardZ = (int)Mathf.Sign(this.transform.forward.z);
+                    int forwardX = (int)(-1 * Mathf.Sign(this.transform.forward.x));
                     float newLocalX = this.transform.localPosition.x + ((magX * forwardZ * this.elevationRate) / 20);
                     float newLocalZ = this.transform.localPosition.z + ((magX * forwardX * this.elevationRate) / 20);
-                    float absLocalX = UnityEngine.Mathf.Abs(this.startLocalX - newLocalX);
-                    float absLocalZ = UnityEngine.Mathf.Abs(this.startLocalZ - newLocalZ);
+                    float absLocalX = Mathf.Abs(this.startLocalX - newLocalX);
+                    float absLocalZ = Mathf.Abs(this.startLocalZ - newLocalZ);
                     // Local X and Z must each stay within 15 of the values captured in Start.
                     if ((absLocalX < 15) && (absLocalZ < 15))
                     {
                         this.isHorizontalPanning = true;
-                        this.transform.Translate((UnityEngine.Vector3.right * ((magX * this.elevationRate) / 20)), UnityEngine.Space.Self);
+                        this.transform.Translate((Vector3.right * ((magX * this.elevationRate) / 20)), Space.Self);
                     }
                 }
             }
@@ -125,36 +125,36 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
                 float newScale = (curScale + scaleMod);
                 // Only X and Z scale, and Y stays at 5. The bounds are exclusive, so maxZoom must
                 // be set above minZoom or no zoom applies.
-                if ((newScale > this.minZoom) && (newScale < this.maxZoom)) this.transform.localScale = new UnityEngine.Vector3(newScale, 5, newScale);
+                if ((newScale > this.minZoom) && (newScale < this.maxZoom)) this.transform.localScale = new Vector3(newScale, 5, newScale);
             }
             // This runs on every frame with two or more touches, even when the pan or zoom was
             // rejected.
             this.clearSelection();
         }
-        if ((UnityEngine.Input.GetAxis("Mouse ScrollWheel") < 0))
+        if (Input.GetAxis("Mouse ScrollWheel") < 0)
         {
             float curScale = this.transform.localScale.x;
             // A positive wheel value is subtracted, so scrolling up shrinks the scale.
-            float scaleMod = ((UnityEngine.Input.GetAxis("Mouse ScrollWheel") * 30) * this.elevationRate);
+            float scaleMod = ((Input.GetAxis("Mouse ScrollWheel") * 30) * this.elevationRate);
             float newScale = (curScale - scaleMod);
-            if ((newScale > this.minZoom) && (newScale < this.maxZoom)) this.transform.localScale = new UnityEngine.Vector3(newScale, 5, newScale);
+            if ((newScale > this.minZoom) && (newScale < this.maxZoom)) this.transform.localScale = new Vector3(newScale, 5, newScale);
         }
-        else if ((UnityEngine.Input.GetAxis("Mouse ScrollWheel") > 0))
+        else if (Input.GetAxis("Mouse ScrollWheel") > 0)
         {
             float curScale = this.transform.localScale.x;
-            float scaleMod = ((UnityEngine.Input.GetAxis("Mouse ScrollWheel") * 30) * this.elevationRate);
+            float scaleMod = ((Input.GetAxis("Mouse ScrollWheel") * 30) * this.elevationRate);
             float newScale = (curScale - scaleMod);
-            if ((newScale > this.minZoom) && (newScale < this.maxZoom)) this.transform.localScale = new UnityEngine.Vector3(newScale, 5, newScale);
+            if ((newScale > this.minZoom) && (newScale < this.maxZoom)) this.transform.localScale = new Vector3(newScale, 5, newScale);
         }
-        if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             // The named scene must be in the build settings to load.
-            UnityEngine.Application.LoadLevel("SceneSelector");
+            Application.LoadLevel("SceneSelector");
         }
         // This is set in Update and read in OnGUI, which may handle several mouse events per frame
         // and applies each one's delta.
-        this.isMousePanning = UnityEngine.Input.GetMouseButton(2);
-        if (UnityEngine.Input.GetMouseButtonUp(2))
+        this.isMousePanning = Input.GetMouseButton(2);
+        if (Input.GetMouseButtonUp(2))
         {
             if (this.isHorizontalPanning) this.postPanReorientCamera();
         }
@@ -162,39 +162,39 @@ public class pinchZoomCubeCam : UnityEngine.MonoBehaviour
 
     public virtual void OnGUI()
     {
-        UnityEngine.Event e = UnityEngine.Event.current;
-        if ((e.isMouse && this.isMousePanning))
+        Event e = Event.current;
+        if (e.isMouse && this.isMousePanning)
         {
-            UnityEngine.Vector3 newPosition = this.transform.position;
-            if ((UnityEngine.Mathf.Abs(e.delta.y) > UnityEngine.Mathf.Abs(e.delta.x)))
+            Vector3 newPosition = this.transform.position;
+            if (Mathf.Abs(e.delta.y) > Mathf.Abs(e.delta.x))
             {
                 // GUI event Y grows downward, so dragging down raises the camera, the same as with
                 // touch. Mouse steps divide by 10, touch steps by 20.
                 newPosition.y = (this.transform.position.y + ((e.delta.y * this.elevationRate) / 10));
-                if (((e.delta.y != 0) && (newPosition.y < this.maxVerticalPanUp) && 
-                            (newPosition.y > this.minVerticalPanDown)))
+                if ((e.delta.y != 0) && (newPosition.y < this.maxVerticalPanUp) && 
+                            (newPosition.y > this.minVerticalPanDown))
                 {
-                    UnityEngine.MonoBehaviour.print(("panning to y:" + newPosition.y));
+                    print("panning to y:" + newPosition.y);
                     newPosition.y = (newPosition.y > this.minVerticalPanDown) ? newPosition.y : this.minVerticalPanDown;
                     this.transform.position = newPosition;
                 }
             }
-            else if ((UnityEngine.Mathf.Abs(e.delta.y) < UnityEngine.Mathf.Abs(e.delta.x)))
+            else if (Mathf.Abs(e.delta.y) < Mathf.Abs(e.delta.x))
             {
-                int forwardZ = ((int)(UnityEngine.Mathf.Sign(this.transform.forward.z)));
-                int forwardX = ((int)(-1 * UnityEngine.Mathf.Sign(this.transform.forward.x)));
-                UnityEngine.MonoBehaviour.print(("forwardZ:" + forwardZ));
+                int forwardZ = (int)Mathf.Sign(this.transform.forward.z);
+                int forwardX = (int)(-1 * Mathf.Sign(this.transform.forward.x));
+                print("forwardZ:" + forwardZ);
                 float newLocalX = this.transform.localPosition.x + ((e.delta.x * forwardZ) * this.elevationRate) / 10;
                 float newLocalZ = this.transform.localPosition.z + ((e.delta.x * forwardX) * this.elevationRate) / 10;
-                float absLocalX = UnityEngine.Mathf.Abs(this.startLocalX - newLocalX);
-                float absLocalZ = UnityEngine.Mathf.Abs(this.startLocalZ - newLocalZ);
-                UnityEngine.Debug.Log(("e.delta.x =" + e.delta.x));
-                UnityEngine.Debug.Log(("forward" + this.transform.forward));
-                UnityEngine.Debug.Log(("New Abs X =" + absLocalX));
+                float absLocalX = Mathf.Abs(this.startLocalX - newLocalX);
+                float absLocalZ = Mathf.Abs(this.startLocalZ - newLocalZ);
+                Debug.Log("e.delta.x =" + e.delta.x);
+                Debug.Log("forward" + this.transform.forward);
+                Debug.Log("New Abs X =" + absLocalX);
                 if ((absLocalX < 15) && (absLocalZ < 15))
                 {
                     this.isHorizontalPanning = true;
-                    this.transform.Translate((UnityEngine.Vector3.right * ((e.delta.x * this.elevationRate) / 10)), UnityEngine.Space.Self);
+                    this.transform.Translate((Vector3.right * ((e.delta.x * this.elevationRate) / 10)), Space.Self);
                 }
             }
         }
