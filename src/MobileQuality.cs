@@ -102,7 +102,7 @@ public class MobileQuality : MonoBehaviour
 	{
 		if (!_light)
 		{
-			UnityEngine.GameObject o;
+			GameObject o;
 			// Dereferencing Find's result comes before the null check, so a missing object fails
 			// there, not at the check.
 			o = GameObject.Find("DirectionalLight").gameObject;

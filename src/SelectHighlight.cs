@@ -492,14 +492,12 @@ public class SelectHighlight : MonoBehaviour
 			{
 				return null;
 			}
-			else if ((hit.transform.gameObject.GetComponent(typeof(MeshRenderer))
-			) && !(hit.transform.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer).gameObject.active)
+			else if (hit.transform.gameObject.GetComponent(typeof(MeshRenderer)) && !hit.transform.gameObject.GetComponent(typeof(MeshRenderer)).gameObject.active)
 			{
 				return null;
 			}
 
-			else if ((hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer))
-			) && !(hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).gameObject.active)
+			else if (hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)) && !hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)).gameObject.active)
 			{
 				return null;
 			}
@@ -545,14 +543,12 @@ public class SelectHighlight : MonoBehaviour
 					return null;
 				}
 			}
-			else if ((hit.transform.gameObject.GetComponent(typeof(MeshRenderer))
-			) && !(hit.transform.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer).gameObject.active)
+			else if (hit.transform.gameObject.GetComponent(typeof(MeshRenderer)) && !hit.transform.gameObject.GetComponent(typeof(MeshRenderer)).gameObject.active)
 			{
 				return null;
 			}
 			
-			else if ((hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer))
-			) && !(hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).gameObject.active)
+			else if (hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)) && !hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)).gameObject.active)
 			{
 				return null;
 			}
@@ -579,14 +575,12 @@ public class SelectHighlight : MonoBehaviour
 		Ray ray=startCamera.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit=new RaycastHit();
 		if (Physics.Raycast(ray,out hit)){
-			if ((hit.transform.gameObject.GetComponent(typeof(MeshRenderer))
-			) && !(hit.transform.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer).gameObject.active)
+			if (hit.transform.gameObject.GetComponent(typeof(MeshRenderer)) && !hit.transform.gameObject.GetComponent(typeof(MeshRenderer)).gameObject.active)
 			{
 				return ;
 			}
 
-			else if ((hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer))
-			) && !(hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).gameObject.active)
+			else if (hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)) && !hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)).gameObject.active)
 			{
 				return ;
 			}
@@ -612,14 +606,12 @@ public class SelectHighlight : MonoBehaviour
 		Ray ray=startCamera.ScreenPointToRay(evt.position);
 		RaycastHit hit=new RaycastHit();
 		if (Physics.Raycast(ray,out hit)){
-			if ((hit.transform.gameObject.GetComponent(typeof(MeshRenderer))
-			) && !(hit.transform.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer).gameObject.active)
+			if (hit.transform.gameObject.GetComponent(typeof(MeshRenderer)) && !hit.transform.gameObject.GetComponent(typeof(MeshRenderer)).gameObject.active)
 			{
 				return ;
 			}
 
-			else if ((hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer))
-			) && !(hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).gameObject.active)
+			else if (hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)) && !hit.transform.gameObject.GetComponent(typeof(SkinnedMeshRenderer)).gameObject.active)
 			{
 				return ;
 			}
